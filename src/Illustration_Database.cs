@@ -1,0 +1,202 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Illustration_Database : MonoBehaviour
+{
+	public static List<List<Illustration_Page>> StorySections = new List<List<Illustration_Page>>();
+	public static List<Illustration_Page> StoryPart1 = new List<Illustration_Page>();
+	public static List<Illustration_Page> StoryPart2 = new List<Illustration_Page>();
+	public static List<Illustration_Page> StoryPart3 = new List<Illustration_Page>();
+
+	void Awake()
+	{
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[0].Add(new Illustration_Page());
+		StorySections[0][0].storyText = "Once there was a necromancer who dreamed of world domination.";
+		StorySections[0][0].illustration = "Bitmaps/Illustrations/Illustration_001";
+		StorySections[0].Add(new Illustration_Page());
+		StorySections[0][1].storyText = "\n\nWhen he found a spell for summoning a ghostly army, he didn't hesitate.";
+		StorySections[0][1].illustration = "Bitmaps/Illustrations/Illustration_001";
+		StorySections[0].Add(new Illustration_Page());
+		StorySections[0][2].storyText = "\n\nHe called forth the ghouls and unleashed their wrath upon the world.";
+		StorySections[0][2].illustration = "Bitmaps/Illustrations/Illustration_001";
+		StorySections[0].Add(new Illustration_Page());
+		StorySections[0][3].storyText = "\n\nUnfortunately, they only wanted to unleash wrath upon...HIM!";
+		StorySections[0][3].illustration = "Bitmaps/Illustrations/Illustration_001";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[1].Add(new Illustration_Page());
+		StorySections[1][0].storyText = "The Necromancer fought off the first wave of ghouls, but more followed swiftly after.";
+		StorySections[1][0].illustration = "Bitmaps/Illustrations/Illustration_002";
+		StorySections[1].Add(new Illustration_Page());
+		StorySections[1][1].storyText = "\n\nKnowing he could not fight them all, he sought out the Forbidden Graveyard,";
+		StorySections[1][1].illustration = "Bitmaps/Illustrations/Illustration_002";
+		StorySections[1].Add(new Illustration_Page());
+		StorySections[1][2].storyText = "\n\nAnd raised the warriors of the Diabolical Dead.";
+		StorySections[1][2].illustration = "Bitmaps/Illustrations/Illustration_002";
+		StorySections[1].Add(new Illustration_Page());
+		StorySections[1][3].storyText = "\n\nHe ordered them to fight off the ghostly army...";
+		StorySections[1][3].illustration = "Bitmaps/Illustrations/Illustration_002";
+		StorySections[1].Add(new Illustration_Page());
+		StorySections[1][4].storyText = "\n\n...but they fought him instead!";
+		StorySections[1][4].illustration = "Bitmaps/Illustrations/Illustration_002";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[2].Add(new Illustration_Page());
+		StorySections[2][0].storyText = "Next the Necromancer entered the Festering Swamp,";
+		StorySections[2][0].illustration = "Bitmaps/Illustrations/Illustration_003";
+		StorySections[2].Add(new Illustration_Page());
+		StorySections[2][1].storyText = "\n\nSeeking the aid of the minions of an ancient, aquatic monster.";
+		StorySections[2][1].illustration = "Bitmaps/Illustrations/Illustration_003";
+		StorySections[2].Add(new Illustration_Page());
+		StorySections[2][2].storyText = "\n\nTo make a long story short, things did not go as planned.";
+		StorySections[2][2].illustration = "Bitmaps/Illustrations/Illustration_003";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[3].Add(new Illustration_Page());
+		StorySections[3][0].storyText = "The Necromancer tried to make his escape, but found himself lost in the swamp.";
+		StorySections[3][0].illustration = "Bitmaps/Illustrations/Illustration_004";
+		StorySections[3].Add(new Illustration_Page());
+		StorySections[3][1].storyText = "\n\nHowever, the three armies of vicious ghouls made sure he would not be lonely.";
+		StorySections[3][1].illustration = "Bitmaps/Illustrations/Illustration_004";
+		StorySections[3].Add(new Illustration_Page());
+		StorySections[3][2].storyText = "\n\nIt's times like these that lead a necromancer to question his decisions in life.";
+		StorySections[3][2].illustration = "Bitmaps/Illustrations/Illustration_004";
+		StorySections[3].Add(new Illustration_Page());
+		StorySections[3][3].storyText = "\n\nPerhaps unleashing evil beings from beyond the grave wasn't the wisest career path...";
+		StorySections[3][3].illustration = "Bitmaps/Illustrations/Illustration_004";
+		StorySections[3].Add(new Illustration_Page());
+		StorySections[3][4].storyText = "\n\nBut he shook off this thought.";
+		StorySections[3][4].illustration = "Bitmaps/Illustrations/Illustration_004";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[4].Add(new Illustration_Page());
+		StorySections[4][0].storyText = "The Necromancer escaped the swamp, only to find himself in the Dread Temple of the Astral Eye.";
+		StorySections[4][0].illustration = "Bitmaps/Illustrations/Illustration_005";
+		StorySections[4].Add(new Illustration_Page());
+		StorySections[4][1].storyText = "\n\nEven he knew better than to seek aid there.";
+		StorySections[4][1].illustration = "Bitmaps/Illustrations/Illustration_005";
+		StorySections[4].Add(new Illustration_Page());
+		StorySections[4][2].storyText = "\n\nHe tried to sneak away unseen...";
+		StorySections[4][2].illustration = "Bitmaps/Illustrations/Illustration_005";
+		StorySections[4].Add(new Illustration_Page());
+		StorySections[4][3].storyText = "\n\n...but the Astral Eye sees ALL!";
+		StorySections[4][3].illustration = "Bitmaps/Illustrations/Illustration_005";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[5].Add(new Illustration_Page());
+		StorySections[5][0].storyText = "With four armies of murderous ghouls on his trail, the Necromancer knew he had only one hope left:";
+		StorySections[5][0].illustration = "Bitmaps/Illustrations/Illustration_006";
+		StorySections[5].Add(new Illustration_Page());
+		StorySections[5][1].storyText = "\n\nTo seek out the Spell of Universal UnSummoning in the distant Tower of Chaos!";
+		StorySections[5][1].illustration = "Bitmaps/Illustrations/Illustration_006";
+		StorySections[5].Add(new Illustration_Page());
+		StorySections[5][2].storyText = "\n\nHe set off across the Badlands,";
+		StorySections[5][2].illustration = "Bitmaps/Illustrations/Illustration_006";
+		StorySections[5].Add(new Illustration_Page());
+		StorySections[5][3].storyText = "\n\nWhich, as it turned out, lived up to their name...";
+		StorySections[5][3].illustration = "Bitmaps/Illustrations/Illustration_006";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][0].storyText = "Beyond the Badlands lay the Tower of Chaos...";
+		StorySections[6][0].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][1].storyText = "\n\n...with a great big chasm right in front of it!";
+		StorySections[6][1].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][2].storyText = "\n\nThe necromancer sighed.";
+		StorySections[6][2].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][3].storyText = "\n\n\"You know, I almost became a baker,\" he thought.";
+		StorySections[6][3].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][4].storyText = "\n\n\"I bet bakers don't have to deal with crap like this.\"";
+		StorySections[6][4].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][5].storyText = "\n\n\"On the other hand, they probably don't get to wear cool, skull masks either.\"";
+		StorySections[6][5].illustration = "Bitmaps/Illustrations/Illustration_007";
+		StorySections[6].Add(new Illustration_Page());
+		StorySections[6][6].storyText = "\n\nReassured by this thought, he continued on.";
+		StorySections[6][6].illustration = "Bitmaps/Illustrations/Illustration_007";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][0].storyText = "At last, the Necromancer entered the tower,";
+		StorySections[7][0].illustration = "Bitmaps/Illustrations/Illustration_008";
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][1].storyText = "\n\nWhere a new menace lay in wait...";
+		StorySections[7][1].illustration = "Bitmaps/Illustrations/Illustration_008";
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][2].storyText = "\n\nFor centuries, The Masked Minions of Chaos had guarded the Book of Universal UnSummoning.";
+		StorySections[7][2].illustration = "Bitmaps/Illustrations/Illustration_008";
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][3].storyText = "\n\nAnd they had grown bored.";
+		StorySections[7][3].illustration = "Bitmaps/Illustrations/Illustration_008";
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][4].storyText = "\n\nPerhaps the necromancer would keep them entertained,";
+		StorySections[7][4].illustration = "Bitmaps/Illustrations/Illustration_008";
+		StorySections[7].Add(new Illustration_Page());
+		StorySections[7][5].storyText = "\n\nFor a few minutes, anyway...";
+		StorySections[7][5].illustration = "Bitmaps/Illustrations/Illustration_008";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[8].Add(new Illustration_Page());
+		StorySections[8][0].storyText = "Fiends and Ghouls fell before the Necromancer's staff, but more rose up to take their place!";
+		StorySections[8][0].illustration = "Bitmaps/Illustrations/Illustration_009";
+		StorySections[8].Add(new Illustration_Page());
+		StorySections[8][1].storyText = "\n\nBruised and bleeding, but not beaten, he continued on...";
+		StorySections[8][1].illustration = "Bitmaps/Illustrations/Illustration_009";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[9].Add(new Illustration_Page());
+		StorySections[9][0].storyText = "Finally, the Necromancer reached the top of the tower,";
+		StorySections[9][0].illustration = "Bitmaps/Illustrations/Illustration_010";
+		StorySections[9].Add(new Illustration_Page());
+		StorySections[9][1].storyText = "\n\nWhere the Book of Universal UnSummoning lay unguarded upon an altar.";
+		StorySections[9][1].illustration = "Bitmaps/Illustrations/Illustration_010";
+		StorySections[9].Add(new Illustration_Page());
+		StorySections[9][2].storyText = "\n\nBut as he stepped forward to seize it, the armies of the Spectral Horde rose up yet again!";
+		StorySections[9][2].illustration = "Bitmaps/Illustrations/Illustration_010";
+		StorySections[9].Add(new Illustration_Page());
+		StorySections[9][3].storyText = "\n\nSeeing his plan, they threw themselves at him with all the fury they had left!";
+		StorySections[9][3].illustration = "Bitmaps/Illustrations/Illustration_010";
+		StorySections[9].Add(new Illustration_Page());
+		StorySections[9][4].storyText = "\n\nHe raised his staff for one, final battle!";
+		StorySections[9][4].illustration = "Bitmaps/Illustrations/Illustration_010";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[10].Add(new Illustration_Page());
+		StorySections[10][0].storyText = "At last, the Book of Universal Unsummoning lay before him!";
+		StorySections[10][0].illustration = "Bitmaps/Illustrations/Illustration_011";
+		StorySections[10].Add(new Illustration_Page());
+		StorySections[10][1].storyText = "\n\nWith a word of command, the Spectral Horde and the Minions of Chaos vanished back to the netherworld!";
+		StorySections[10][1].illustration = "Bitmaps/Illustrations/Illustration_011";
+		StorySections[10].Add(new Illustration_Page());
+		StorySections[10][2].storyText = "\n\nThunder rolled and the tower shook!";
+		StorySections[10][2].illustration = "Bitmaps/Illustrations/Illustration_011";
+		StorySections[10].Add(new Illustration_Page());
+		StorySections[10][3].storyText = "\n\nThen...silence fell...";
+		StorySections[10][3].illustration = "Bitmaps/Illustrations/Illustration_011";
+
+		StorySections.Add(new List<Illustration_Page>());
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][0].storyText = "Alone and exhausted, the Necromancer made his way to the top of the tower.";
+		StorySections[11][0].illustration = "Bitmaps/Illustrations/Illustration_012";
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][1].storyText = "\n\nHe looked out to the East...";
+		StorySections[11][1].illustration = "Bitmaps/Illustrations/Illustration_012";
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][2].storyText = "\n\nTo where the first rays of morning edged the mountains in ethereal light, and thought...";
+		StorySections[11][2].illustration = "Bitmaps/Illustrations/Illustration_012";
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][3].storyText = "\n\n\"Necromancy sucks...\"";
+		StorySections[11][3].illustration = "Bitmaps/Illustrations/Illustration_012";
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][4].storyText = "\n\n\"I think I'll open a bakery...\"";
+		StorySections[11][4].illustration = "Bitmaps/Illustrations/Illustration_012";
+		StorySections[11].Add(new Illustration_Page());
+		StorySections[11][5].storyText = "\n\n\n\nTHE END";
+		StorySections[11][5].illustration = "Bitmaps/Illustrations/Illustration_012";
+	}
+}

@@ -1,0 +1,10 @@
+public enum CColor
+{
+    Red,
+    Green,
+    Blue,
+    Purple,
+    White,
+    Dark,
+    None
+}

@@ -1,0 +1,7 @@
+public enum Ecosystem
+{
+    Ruins,
+    Swamp,
+    Snow,
+    Chasm
+}

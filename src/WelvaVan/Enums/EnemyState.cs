@@ -1,0 +1,11 @@
+public enum EnemyState
+{
+    Spawning,
+    Moving,
+    Aiming,
+    Holding,
+    Attacking,
+    Dead,
+    Hurt,
+    Pushed
+}

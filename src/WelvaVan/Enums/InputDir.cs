@@ -1,0 +1,8 @@
+public enum InputDir
+{
+    Up,
+    Down,
+    Left,
+    Right,
+    None
+}

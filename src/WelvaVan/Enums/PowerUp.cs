@@ -1,0 +1,10 @@
+public enum PowerUp
+{
+    RadialBlast,
+    Shield,
+    RapidFire,
+    SpreadShot,
+    BeamShot,
+    SpiralShot,
+    None
+}

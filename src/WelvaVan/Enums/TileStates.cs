@@ -1,0 +1,5 @@
+public enum TileStates
+{
+    Tile,
+    Gap
+}

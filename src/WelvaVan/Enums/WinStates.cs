@@ -1,0 +1,6 @@
+public enum WinStates
+{
+    Survival,
+    EndPoint,
+    DefeatBoss
+}
