@@ -91,6 +91,7 @@ namespace UnityEngine {
 
 		// A fresh engine: no scene, time at zero, no input, nothing loaded.
 		public static void Reset() {
+			foreach (GameObject g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
 			objects.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
