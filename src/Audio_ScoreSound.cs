@@ -5,7 +5,7 @@ public class Audio_ScoreSound : MonoBehaviour {
 	private bool isPlaying;
 	
 	private void Update () {
-		if (isPlaying && State_Controller.currentState == GameState.mainmenu) {
+		if (isPlaying && State_Controller.currentState == GameState.MainMenu) {
 			StopSound();
 		}
 	}

@@ -15,7 +15,7 @@ public class Level_Object {
 	public float speedMultiplier = 0;
 	public bool hasScenery = false;
 	public bool hasPowerUps = true;
-	public Ecosystem ecosystem = null;
+	public Ecosystem ecosystem;
 	public List<CColor> ActiveColors = null;
 	
 	public int enemiesKilled = 0;

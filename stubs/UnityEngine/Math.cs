@@ -172,6 +172,7 @@ namespace UnityEngine {
 		public static float Tan(float _f) { return (float)Math.Tan(_f); }
 		public static float Pow(float _f, float _p) { return (float)Math.Pow(_f, _p); }
 		public static float Min(float _a, float _b) { return Math.Min(_a, _b); }
+		public static int Min(int _a, int _b) { return Math.Min(_a, _b); }
 		public static float Max(float _a, float _b) { return Math.Max(_a, _b); }
 		public static float Clamp(float _v, float _min, float _max) { return _v < _min ? _min : (_v > _max ? _max : _v); }
 		public static float Clamp01(float _v) { return Clamp(_v, 0, 1); }

@@ -2,5 +2,6 @@ public enum GameState
 {
     MainMenu,
     ArcadeMode,
-    StoryMode
+    StoryMode,
+    Off
 }

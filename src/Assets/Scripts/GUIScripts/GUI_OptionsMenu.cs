@@ -6,7 +6,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 
     public void OnBackPressed()
     {
-	  if( State_Controller.currentState == GameStates.Start )
+	  if( State_Controller.currentState == GameState.MainMenu )
 	  {
       GameObject.Find("GameController").GetComponent<GUI_Controller>().ShowMenu(GameMenus.MainMenu);
       }
@@ -18,7 +18,7 @@ public class GUI_OptionsMenu : MonoBehaviour
 
     void Update()
     {
-       if( State_Controller.currentState == GameStates.Start )
+       if( State_Controller.currentState == GameState.MainMenu )
        {
           if( Input.GetKeyUp( KeyCode.Escape ) )
           {
