@@ -33,6 +33,7 @@ namespace UnityEngine {
 			Time.deltaTime = _seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.NextFrame();
+			foreach (MonoBehaviour m in Running()) if (!m.started) { m.started = true; m.Call("Start"); }	// as Unity: Start before the first FixedUpdate and trigger
 			for (fixedClock += Time.deltaTime; fixedClock >= Time.fixedDeltaTime; fixedClock -= Time.fixedDeltaTime) {
 				foreach (MonoBehaviour m in Running()) m.Call("FixedUpdate");
 				Physics.Simulate(Time.fixedDeltaTime);
@@ -102,6 +103,7 @@ namespace UnityEngine {
 			Time.frameCount = 0;
 			Input.Clear();
 			Resources.cache.Clear();
+			Physics.touching.Clear();
 			PlayerPrefs.path = PlayerPrefs.path;
 		}
 	}
