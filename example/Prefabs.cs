@@ -75,7 +75,7 @@ static class Prefabs {
 			enemy.AddComponent<AudioSource>();
 			enemy.AddComponent<Enemy_Color>().thisColor = e.color;
 			if(e.kind == "Flyer") {
-				enemy.AddComponent<Rigidbody>();
+				enemy.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
 				Sphere(enemy, 0.4f, Vector3.up, false);
 			}
 			else
@@ -282,7 +282,7 @@ static class Prefabs {
 	static void Animate(Animator _animator, string _kind) {
 		foreach(string row in states[_kind].Split(' ')) {
 			string[] cells = row.Split(':');
-			_animator.AddStates(cells[0], 0.4f, cells[1].Split(','));
+			_animator.AddStates(cells[0], 0.5f, cells[1].Split(','));
 		}
 	}
 

@@ -110,8 +110,11 @@ namespace UnityEngine {
 		}
 	}
 
+	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
+
 	public class Rigidbody : Component {
 		public Vector3 velocity = Vector3.zero;
+		public RigidbodyConstraints constraints;
 		private Vector3 force = Vector3.zero;
 
 		// A force of unit mass, applied over the next fixed step.
@@ -121,6 +124,7 @@ namespace UnityEngine {
 
 		internal void Integrate(float _step) {
 			velocity += force * _step;
+			if (constraints == RigidbodyConstraints.FreezePositionY) velocity.y = 0;
 			force = Vector3.zero;
 			transform.position += velocity * _step;
 		}
