@@ -52,6 +52,7 @@ public class Audio_AmbienceController : MonoBehaviour {
 	
 	public void FadeOut() {
 		isFadingOut = true;
+		isFadingIn = false;
 	}
 	
 	public void PlayTrack(int _track) {
