@@ -22,10 +22,6 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.ToList()) if (g.activeInHierarchy) g.Activate();
 		}
 
-		public static void Run(float _seconds) {
-			for (int i = Mathf.RoundToInt(_seconds * 30); i > 0 && !quit; i--) Step(1f / 30f);
-		}
-
 		// One frame: input, fixed steps and physics, Start/Update, coroutines, LateUpdate, then destruction.
 		public static void Step(float _seconds) {
 			Time.frameCount++;
@@ -149,21 +145,10 @@ namespace UnityEngine {
 		}
 		internal static void Clear() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); releaseNext.Clear(); mousePosition = Vector3.zero; }
 
-		static KeyCode Parse(string _name) {
-			switch (_name) {
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-			}
-			return Enum.TryParse(_name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
-		}
 		public static bool GetKey(KeyCode _key) { return held.Contains(_key); }
 		public static bool GetKeyDown(KeyCode _key) { return down.Contains(_key); }
 		public static bool GetKeyUp(KeyCode _key) { return up.Contains(_key); }
-		public static bool GetKey(string _name) { return GetKey(Parse(_name)); }
-		public static bool GetKeyDown(string _name) { return GetKeyDown(Parse(_name)); }
-		public static bool GetKeyUp(string _name) { return GetKeyUp(Parse(_name)); }
+		public static bool GetKeyUp(string _name) { return Enum.TryParse(_name, true, out KeyCode k) && GetKeyUp(k); }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float _x, float _y, float _z) { x = _x; y = _y; z = _z; }
-		public Vector3(float _x, float _y) { x = _x; y = _y; z = 0; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -36,10 +35,8 @@ namespace UnityEngine {
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Dot(Vector3 _a, Vector3 _b) { return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z; }
 		public static Vector3 Cross(Vector3 _a, Vector3 _b) { return new Vector3(_a.y * _b.z - _a.z * _b.y, _a.z * _b.x - _a.x * _b.z, _a.x * _b.y - _a.y * _b.x); }
-		public static float Distance(Vector3 _a, Vector3 _b) { return (_a - _b).magnitude; }
 		public static float SqrMagnitude(Vector3 _v) { return _v.sqrMagnitude; }
 		public static Vector3 Scale(Vector3 _a, Vector3 _b) { return new Vector3(_a.x * _b.x, _a.y * _b.y, _a.z * _b.z); }
-		public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t) { _t = Mathf.Clamp01(_t); return _a + (_b - _a) * _t; }
 		public static Vector3 MoveTowards(Vector3 _current, Vector3 _target, float _maxDelta) {
 			Vector3 d = _target - _current;
 			float m = d.magnitude;
@@ -141,7 +138,6 @@ namespace UnityEngine {
 		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
 		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1) {}
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color Lerp(Color _a, Color _b, float _t) {
 			_t = Mathf.Clamp01(_t);
 			return new Color(_a.r + (_b.r - _a.r) * _t, _a.g + (_b.g - _a.g) * _t, _a.b + (_b.b - _a.b) * _t, _a.a + (_b.a - _a.a) * _t);
@@ -181,7 +177,6 @@ namespace UnityEngine {
 			return Abs(_target - _current) <= _maxDelta ? _target : _current + Math.Sign(_target - _current) * _maxDelta;
 		}
 		public static int RoundToInt(float _f) { return (int)Math.Round(_f, MidpointRounding.ToEven); }
-		public static float PingPong(float _t, float _length) { float m = _t % (2 * _length); if (m < 0) m += 2 * _length; return _length - Abs(m - _length); }
 	}
 
 	public static class Random {

@@ -161,16 +161,13 @@ namespace UnityEngine {
 			return received;
 		}
 
-		public bool CompareTag(string _tag) { return tag == _tag; }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public static GameObject Find(string _name) { return Host.objects.FirstOrDefault(g => g.name == _name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string _tag) { return Host.objects.FirstOrDefault(g => g.tag == _tag && g.activeInHierarchy); }
-		public static GameObject FindWithTag(string _tag) { return FindGameObjectWithTag(_tag); }
 		public static GameObject[] FindGameObjectsWithTag(string _tag) { return Host.objects.Where(g => g.tag == _tag && g.activeInHierarchy).ToArray(); }
 	}
 
@@ -192,11 +189,9 @@ namespace UnityEngine {
 		public void BroadcastMessage(string _method) { gameObject.BroadcastMessage(_method); }
 		public void BroadcastMessage(string _method, SendMessageOptions _options) { gameObject.BroadcastMessage(_method, _options); }
 		public void BroadcastMessage(string _method, object _value, SendMessageOptions _options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(_method, _value, _options); }
-		public bool CompareTag(string _tag) { return gameObject.tag == _tag; }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Collider collider { get { return gameObject.collider; } }
 	}
 
@@ -304,9 +299,8 @@ namespace UnityEngine {
 			yield return this;
 			foreach (Transform c in children.ToList()) foreach (Transform t in c.Tree()) yield return t;
 		}
+
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int _index) { return children[_index]; }
 
 		public Transform parent {
 			get { return parentTransform; }
@@ -322,7 +316,6 @@ namespace UnityEngine {
 				if (wasActive != gameObject.activeInHierarchy) { if (wasActive) gameObject.Deactivate(); else gameObject.Activate(); }
 			}
 		}
-		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
 		public Vector3 TransformPoint(Vector3 _local) {
 			Vector3 p = localPosition + localRotation * Vector3.Scale(localScale, _local);

@@ -8,35 +8,24 @@ using System.Linq;
 using StbImageSharp;
 
 namespace UnityEngine {
-	// Kept in a file across runs, one "key<TAB>kind<TAB>value" a line.
+	// Kept in a file across runs, one "key<TAB>value" a line.
 	public static class PlayerPrefs {
 		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".ghostly_confinements_prefs");
-		static Dictionary<string, object> values;
+		static Dictionary<string, int> values;
 
 		public static string path { get { return file; } set { file = value; values = null; } }
-		static Dictionary<string, object> Values {
+		static Dictionary<string, int> Values {
 			get {
-				if (values != null) return values;
-				values = new Dictionary<string, object>();
-				if (File.Exists(file)) foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 3)) {
-					if (p[1] == "i") values[p[0]] = int.Parse(p[2], CultureInfo.InvariantCulture);
-					else if (p[1] == "f") values[p[0]] = float.Parse(p[2], CultureInfo.InvariantCulture);
-					else values[p[0]] = p[2];
-				}
+				if (values == null) values = !File.Exists(file) ? new Dictionary<string, int>()
+					: File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => int.Parse(p[1], CultureInfo.InvariantCulture));
 				return values;
 			}
 		}
-		static void Set(string _key, object _value) {
+		public static int GetInt(string _key, int _default = 0) { return Values.TryGetValue(_key, out int v) ? v : _default; }
+		public static void SetInt(string _key, int _value) {
 			Values[_key] = _value;
-			File.WriteAllLines(file, values.Select(v => v.Key + "\t" + (v.Value is int ? "i" : v.Value is float ? "f" : "s") + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+			File.WriteAllLines(file, values.Select(v => v.Key + "\t" + v.Value.ToString(CultureInfo.InvariantCulture)));
 		}
-		static T Get<T>(string _key, T _default) { return Values.TryGetValue(_key, out object v) && v is T t ? t : _default; }
-		public static int GetInt(string _key, int _default = 0) { return Get(_key, _default); }
-		public static float GetFloat(string _key, float _default = 0) { return Get(_key, _default); }
-		public static string GetString(string _key, string _default = "") { return Get(_key, _default); }
-		public static void SetInt(string _key, int _value) { Set(_key, _value); }
-		public static void SetFloat(string _key, float _value) { Set(_key, _value); }
-		public static void SetString(string _key, string _value) { Set(_key, _value); }
 		public static bool HasKey(string _key) { return Values.ContainsKey(_key); }
 		public static void DeleteAll() { Values.Clear(); File.Delete(file); }
 	}
@@ -118,11 +107,9 @@ namespace UnityEngine {
 		public float volume = 1, time;
 		public bool loop, ignoreListenerVolume, bypassEffects;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot;
 		public void Play() { isPlaying = true; time = 0; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip _clip) { lastOneShot = _clip; }
-		public void PlayOneShot(AudioClip _clip, float _volume) { lastOneShot = _clip; }
+		public void PlayOneShot(AudioClip _clip) {}
 	}
 
 	public static class AudioListener {
@@ -130,7 +117,7 @@ namespace UnityEngine {
 	}
 
 	public struct Resolution {
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class Screen {
@@ -139,7 +126,7 @@ namespace UnityEngine {
 		public static bool fullScreen;
 		public static int width { get { return currentResolution.width; } }
 		public static int height { get { return currentResolution.height; } }
-		static Resolution R(int _w, int _h) { return new Resolution { width = _w, height = _h, refreshRate = 60 }; }
+		static Resolution R(int _w, int _h) { return new Resolution { width = _w, height = _h }; }
 		public static void SetResolution(int _width, int _height, bool _fullScreen) { currentResolution = R(_width, _height); fullScreen = _fullScreen; }
 	}
 
@@ -154,8 +141,7 @@ namespace UnityEngine {
 	public enum CursorMode { Auto, ForceSoftware }
 
 	public static class Cursor {
-		public static Texture2D texture;
-		public static void SetCursor(Texture2D _texture, Vector2 _hotspot, CursorMode _mode) { texture = _texture; }
+		public static void SetCursor(Texture2D _texture, Vector2 _hotspot, CursorMode _mode) {}
 	}
 
 	public static class Application {
@@ -164,7 +150,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object _message) { Console.Error.WriteLine(_message); }
-		public static void LogWarning(object _message) { Console.Error.WriteLine("Warning: " + _message); }
 		public static void LogError(object _message) { Console.Error.WriteLine("Error: " + _message); }
 		public static void DrawLine(Vector3 _start, Vector3 _end) {}
 	}
