@@ -86,21 +86,9 @@ namespace UnityEngine {
 			return found;
 		}
 
-		// A fresh engine: no scene, time at zero, no input, nothing loaded.
+		// Ends the scene: its objects compare equal to null from now on. The host starts the engine's state afresh.
 		public static void Reset() {
 			foreach (GameObject g in objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
-			objects.Clear();
-			coroutines.Clear();
-			destroyQueue.Clear();
-			loading = buildingAsset = quit = false;
-			fixedClock = 0;
-			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
-			Time.timeScale = 1;
-			Time.frameCount = 0;
-			Input.Clear();
-			Resources.cache.Clear();
-			Physics.touching.Clear();
-			PlayerPrefs.path = PlayerPrefs.path;
 		}
 	}
 
@@ -143,7 +131,6 @@ namespace UnityEngine {
 			}
 			queued.Clear();
 		}
-		internal static void Clear() { held.Clear(); down.Clear(); up.Clear(); queued.Clear(); releaseNext.Clear(); mousePosition = Vector3.zero; }
 
 		public static bool GetKey(KeyCode _key) { return held.Contains(_key); }
 		public static bool GetKeyDown(KeyCode _key) { return down.Contains(_key); }
