@@ -83,7 +83,6 @@ static class Prefabs {
 			Animate(Child(enemy, "Model", Vector3.zero).AddComponent<Animator>(), e.kind);
 			Transform body = Fill(Mesh(Child(enemy, "Body", Vector3.zero)).gameObject.AddComponent<Enemy_MeshColorer>()).transform;
 			Sphere(Child(enemy, "AttackRange", new Vector3(0, 1, 0.8f)), 0.6f, Vector3.zero, true).gameObject.AddComponent<Enemy_AttackCollider>();
-			Transform barrel = Child(enemy, "GunBarrel", new Vector3(0, 1, 0.7f)).transform;
 			switch(e.kind) {
 				case "Minion":
 				case "Melee":
@@ -94,18 +93,18 @@ static class Prefabs {
 				case "Shooter":
 					Enemy_Shooter_Controller shooter = Fill(enemy.AddComponent<Enemy_Shooter_Controller>());
 					shooter.thisColor = e.color; shooter.health = e.health; shooter.speed = e.speed; shooter.enemyLevel = e.level;
-					shooter.gunBarrel = barrel;
+					shooter.gunBarrel = Barrel(enemy);
 					break;
 				case "General":
 					Enemy_General_Controller general = Fill(enemy.AddComponent<Enemy_General_Controller>());
 					general.thisColor = e.color; general.health = e.health; general.speed = e.speed; general.enemyLevel = e.level;
-					general.gunBarrel = barrel;
+					general.gunBarrel = Barrel(enemy);
 					general.colliderRadius = 0.3f;
 					break;
 				case "Masked":
 					Enemy_Masked_Controller masked = Fill(enemy.AddComponent<Enemy_Masked_Controller>());
 					masked.thisColor = e.color; masked.health = e.health; masked.speed = e.speed; masked.enemyLevel = e.level;
-					masked.gunBarrel = barrel;
+					masked.gunBarrel = Barrel(enemy);
 					masked.thisBody = body;
 					masked.thisRedMask = Mesh(Child(enemy, "Mask_Red", new Vector3(0, 1.6f, 0.3f))).transform;
 					masked.thisBlueMask = Mesh(Child(enemy, "Mask_Blue", new Vector3(0, 1.6f, 0.3f))).transform;
@@ -192,7 +191,6 @@ static class Prefabs {
 				Sphere(fx, 0.25f, Vector3.zero, true);
 				break;
 			case "StaffFlash":
-			case "ConeFlash":
 				Mesh(fx);
 				fx.AddComponent<GateFlash>();
 				break;
@@ -209,7 +207,7 @@ static class Prefabs {
 		return fx;
 	}
 
-	// ---- arena pieces: Prefabs/Scenery/_<Eco>/Tile1x1_..., Tile2x2_, Tile3x3_, Block_, Scenery_
+	// ---- arena pieces: Prefabs/Scenery/_<Eco>/Tile1x1_..., Tile2x2_, Tile3x3_, Block_, Scenery_, and _Backdrops/Backdrop_...
 	static GameObject Scenery(string _name) {
 		string kind = _name.Split('_')[0];
 		if(kind == "Block") {
@@ -220,7 +218,7 @@ static class Prefabs {
 			box.center = Vector3.up;
 			return block;
 		}
-		return Make(_name, kind.StartsWith("Tile") || kind == "Scenery" ? "Terrain" : "Untagged");
+		return Make(_name, "Terrain");
 	}
 
 	// ---- story levels: the first meta prefab of level N is a strip of tiles from the spawn point to the exit
@@ -259,6 +257,10 @@ static class Prefabs {
 		child.transform.parent = _parent.transform;
 		child.transform.localPosition = _at;
 		return child;
+	}
+
+	static Transform Barrel(GameObject _enemy) {
+		return Child(_enemy, "GunBarrel", new Vector3(0, 1, 0.7f)).transform;
 	}
 
 	static SphereCollider Sphere(GameObject _on, float _radius, Vector3 _center, bool _trigger) {

@@ -56,11 +56,13 @@ public static class Scene {
 		Transform difficulty = GameObject.Find("Menu_ArenaSelect").transform;
 		foreach (UICheckbox box in difficulty.GetComponentsInChildren<UICheckbox>()) box.radioButtonRoot = difficulty;
 		difficulty.FindChild("Chk_Normal").GetComponent<UICheckbox>().isChecked = true;
+		difficulty.FindChild("PreviewTexture").GetComponent<UITexture>().mainTexture = (Texture)Resources.Load("Bitmaps/Previews/Preview_TheMire");
 
 		GameObject hud = GameObject.Find("HUD");
 		hud.transform.FindChild("Sprite_PowerUp").GetComponent<UISprite>().spriteName = "PowerUp_Blank";
 		hud.transform.FindChild("Label_Score").GetComponent<UILabel>().text = 0.ToString("D8");
 		hud.GetComponent<GUI_HUD>().scoreSoundObject = Sound("Audio_ScoreSound", typeof(Audio_ScoreSound));
+		hud.GetComponent<GUI_HUD>().scoreSoundObject.audio.clip = new AudioClip { name = "ScoreCount" };
 		hud.GetComponent<GUI_HUD>().powerUpSoundObject = Sound("Audio_GUIEffects", typeof(Audio_GUIEffects));
 		Sound("AmbienceProducer", typeof(Audio_AmbienceController));
 		Sound("MusicProducer", typeof(Audio_MusicController));
@@ -79,7 +81,7 @@ public static class Scene {
 		cover.AddComponent<Camera_LensCover>();
 		new GameObject("LensCover").AddComponent<Renderer>().transform.parent = cover.transform;
 
-		new GameObject("Camera").AddComponent<Camera>().depth = 2;
+		new GameObject("Camera").AddComponent<Camera>();
 		new GameObject("GUI_Cursor").AddComponent<GUI_Cursor>();
 
 		GameObject controller = new GameObject("GameController");
@@ -181,7 +183,6 @@ public static class Scene {
 	static void Board(StringBuilder _text) {
 		Dictionary<(int x, int z), char> cells = new Dictionary<(int x, int z), char>();
 		if (ArenaData.tileList != null) foreach (Vector2 tile in ArenaData.tileList) cells[Cell(new Vector3(tile.x, 0, tile.y))] = '.';
-		foreach (GameObject tile in GameObject.FindGameObjectsWithTag("Terrain")) cells.TryAdd(Cell(tile.transform.position), '.');
 		if (cells.Count == 0) return;
 		int tiles = cells.Count;
 		foreach (GameObject block in GameObject.FindGameObjectsWithTag("Block")) cells[Cell(block.transform.position)] = '#';

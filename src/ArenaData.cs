@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The layout of the arena in play: the tiles the player may stand on, where enemies come in and where the player starts.
-public static class ArenaData {
+public class ArenaData {
 	
 	public static List<Vector2> tileList = new List<Vector2>();
 	public static List<Vector2> enemySpawnPoints = new List<Vector2>();

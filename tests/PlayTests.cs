@@ -46,7 +46,7 @@ public class PlayTests {
 	// The colour of the sigil on a tile, None without one.
 	static CColor SigilAt(float _x, float _z) {
 		Sigil_Receiver sigil = GameObject.FindGameObjectsWithTag("Item").Select(i => i.GetComponent<Sigil_Receiver>())
-			.SingleOrDefault(s => s != null && Tile(s.gameObject) == new Vector2(_x, _z));
+			.SingleOrDefault(s => s != null && Tile(s.gameObject).Equals(new Vector2(_x, _z)));
 		return sigil == null ? CColor.None : sigil.sigilType;
 	}
 

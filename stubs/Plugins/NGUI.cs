@@ -35,7 +35,6 @@ public class UISlider : MonoBehaviour {
 
 public class UIButton : MonoBehaviour {
 
-	// A disabled button takes no clicks.
 	public bool isEnabled = true;
 }
 

@@ -10,13 +10,9 @@ namespace UnityEngine {
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1 / m) : zero; } }
 		public static float Distance(Vector2 _a, Vector2 _b) { return (_a - _b).magnitude; }
 		public static float Angle(Vector2 _from, Vector2 _to) { return Vector3.Angle(_from, _to); }
-		public static Vector2 operator +(Vector2 _a, Vector2 _b) { return new Vector2(_a.x + _b.x, _a.y + _b.y); }
 		public static Vector2 operator -(Vector2 _a, Vector2 _b) { return new Vector2(_a.x - _b.x, _a.y - _b.y); }
 		public static Vector2 operator *(Vector2 _a, float _d) { return new Vector2(_a.x * _d, _a.y * _d); }
-		public static bool operator ==(Vector2 _a, Vector2 _b) { return (_a - _b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector2 _a, Vector2 _b) { return !(_a == _b); }
 		public static implicit operator Vector3(Vector2 _v) { return new Vector3(_v.x, _v.y, 0); }
-		public static implicit operator Vector2(Vector3 _v) { return new Vector2(_v.x, _v.y); }
 		public override bool Equals(object _other) { return _other is Vector2 v && v.x == x && v.y == y; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
 		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ")"; }
@@ -62,7 +58,6 @@ namespace UnityEngine {
 		public static Vector3 operator -(Vector3 _a, Vector3 _b) { return new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z); }
 		public static Vector3 operator -(Vector3 _a) { return new Vector3(-_a.x, -_a.y, -_a.z); }
 		public static Vector3 operator *(Vector3 _a, float _d) { return new Vector3(_a.x * _d, _a.y * _d, _a.z * _d); }
-		public static Vector3 operator *(float _d, Vector3 _a) { return _a * _d; }
 		public static Vector3 operator /(Vector3 _a, float _d) { return new Vector3(_a.x / _d, _a.y / _d, _a.z / _d); }
 		public static bool operator ==(Vector3 _a, Vector3 _b) { return (_a - _b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
@@ -136,7 +131,6 @@ namespace UnityEngine {
 	public struct Color {
 		public float r, g, b, a;
 		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
-		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1) {}
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color Lerp(Color _a, Color _b, float _t) {
 			_t = Mathf.Clamp01(_t);
@@ -160,7 +154,6 @@ namespace UnityEngine {
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static float Abs(float _f) { return Math.Abs(_f); }
-		public static int Abs(int _i) { return Math.Abs(_i); }
 		public static float Sqrt(float _f) { return (float)Math.Sqrt(_f); }
 		public static float Sin(float _f) { return (float)Math.Sin(_f); }
 		public static float Cos(float _f) { return (float)Math.Cos(_f); }
@@ -169,7 +162,6 @@ namespace UnityEngine {
 		public static float Pow(float _f, float _p) { return (float)Math.Pow(_f, _p); }
 		public static float Min(float _a, float _b) { return Math.Min(_a, _b); }
 		public static int Min(int _a, int _b) { return Math.Min(_a, _b); }
-		public static float Max(float _a, float _b) { return Math.Max(_a, _b); }
 		public static float Clamp(float _v, float _min, float _max) { return _v < _min ? _min : (_v > _max ? _max : _v); }
 		public static float Clamp01(float _v) { return Clamp(_v, 0, 1); }
 		public static float Lerp(float _a, float _b, float _t) { return _a + (_b - _a) * Clamp01(_t); }

@@ -25,7 +25,6 @@ namespace UnityEngine {
 		static bool IsNull(Object _o) { return (object)_o == null || _o.destroyed; }
 		public static bool operator ==(Object _a, Object _b) { return IsNull(_a) || IsNull(_b) ? IsNull(_a) && IsNull(_b) : ReferenceEquals(_a, _b); }
 		public static bool operator !=(Object _a, Object _b) { return !(_a == _b); }
-		public static implicit operator bool(Object _o) { return !IsNull(_o); }
 		public override bool Equals(object _other) { return _other is Object o ? this == o : _other == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -37,16 +36,10 @@ namespace UnityEngine {
 			copy.destroyed = false;
 			return copy;
 		}
-		public static Object Instantiate(Object _original, Vector3 _position, Quaternion _rotation) {
-			GameObject go = _original as GameObject ?? ((Component)_original).gameObject;
-			GameObject copy = Cloner.Clone(go, t => { t.position = _position; t.rotation = _rotation; });
-			return _original is Component c ? copy.GetComponent(c.GetType()) : copy;
-		}
 		public static void Destroy(Object _obj) { Destroy(_obj, 0); }
 		public static void Destroy(Object _obj, float _delay) {
 			if (!IsNull(_obj)) Host.destroyQueue.Add(new KeyValuePair<float, Object>(Time.time + _delay, _obj));
 		}
-		internal object Copy() { return MemberwiseClone(); }
 	}
 
 	public sealed class GameObject : Object {
@@ -164,7 +157,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public static GameObject Find(string _name) { return Host.objects.FirstOrDefault(g => g.name == _name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string _tag) { return Host.objects.FirstOrDefault(g => g.tag == _tag && g.activeInHierarchy); }
@@ -175,24 +167,15 @@ namespace UnityEngine {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public Component GetComponent(Type _type) { return gameObject.GetComponent(_type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool _includeInactive = false) where T : Component { return gameObject.GetComponentsInChildren<T>(_includeInactive); }
 		public void SendMessage(string _method) { gameObject.SendMessage(_method); }
-		public void SendMessage(string _method, SendMessageOptions _options) { gameObject.SendMessage(_method, _options); }
 		public void SendMessage(string _method, object _value) { gameObject.SendMessage(_method, _value); }
-		public void SendMessage(string _method, object _value, SendMessageOptions _options) { gameObject.SendMessage(_method, _value, _options); }
 		public void SendMessageUpwards(string _method) { gameObject.SendMessageUpwards(_method); }
-		public void SendMessageUpwards(string _method, object _value, SendMessageOptions _options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(_method, _value, _options); }
-		public void BroadcastMessage(string _method) { gameObject.BroadcastMessage(_method); }
 		public void BroadcastMessage(string _method, SendMessageOptions _options) { gameObject.BroadcastMessage(_method, _options); }
-		public void BroadcastMessage(string _method, object _value, SendMessageOptions _options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(_method, _value, _options); }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public Collider collider { get { return gameObject.collider; } }
 	}
 
 	public class Behaviour : Component {
@@ -228,7 +211,6 @@ namespace UnityEngine {
 			}
 		}
 		public Coroutine StartCoroutine(IEnumerator _routine) { return StartCoroutine(_routine, null); }
-		public Coroutine StartCoroutine(string _method) { return StartCoroutine(_method, null); }
 		public Coroutine StartCoroutine(string _method, object _value) {
 			MethodInfo method = Host.FindMethod(GetType(), _method);
 			if (method == null) { Debug.LogError("Coroutine '" + _method + "' couldn't be started!"); return null; }
@@ -351,7 +333,6 @@ namespace UnityEngine {
 			if (_space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(_angle, _axis);
 			else rotation = Quaternion.AngleAxis(_angle, _axis) * rotation;
 		}
-		public void LookAt(Transform _target) { LookAt(_target.position); }
 		public void LookAt(Vector3 _point) { rotation = Quaternion.LookRotation(_point - position); }
 
 		public Transform Find(string _path) {

@@ -110,7 +110,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
+	public enum RigidbodyConstraints { FreezePositionY = 4 }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity = Vector3.zero;
@@ -172,6 +172,9 @@ namespace UnityEngine {
 	public static class Physics {
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>(new PairComparer());
 
+		// How near a sphere comes to a collider to touch it.
+		const float touch = 0.001f;
+
 		// Every layer but Ignore Raycast (2), as Unity's default.
 		public static bool Linecast(Vector3 _start, Vector3 _end, out RaycastHit _hit) {
 			return Cast(_start, 0f, _end - _start, out _hit, (_end - _start).magnitude, ~(1 << 2));
@@ -181,7 +184,7 @@ namespace UnityEngine {
 			return Cast(_origin, _radius, _direction, out _hit, _distance, _layerMask);
 		}
 
-		// Sweeps a sphere along the direction and reports the nearest collider of the mask's layers it meets; a collider it starts in is ignored.
+		// Sweeps a sphere along the direction and reports the nearest collider of the mask's layers it meets on its way; one it starts in or touching is ignored.
 		private static bool Cast(Vector3 _origin, float _radius, Vector3 _direction, out RaycastHit _hit, float _distance, int _layerMask) {
 			_hit = new RaycastHit();
 			Vector3 direction = _direction.normalized;
@@ -193,12 +196,12 @@ namespace UnityEngine {
 					if (!collider.enabled)
 						continue;
 					collider.Place();
-					if (collider.Distance(_origin) <= _radius)
+					if (collider.Distance(_origin) - _radius < touch)
 						continue;
 					float t = 0f;
 					for (int i = 0; i < 64 && t <= nearest; i++) {
 						float gap = collider.Distance(_origin + direction * t) - _radius;
-						if (gap < 0.001f) {
+						if (gap < touch) {
 							nearest = t;
 							_hit.collider = collider;
 							break;

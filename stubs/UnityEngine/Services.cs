@@ -10,7 +10,7 @@ using StbImageSharp;
 namespace UnityEngine {
 	// Kept in a file across runs, one "key<TAB>value" a line.
 	public static class PlayerPrefs {
-		static string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".ghostly_confinements_prefs");
+		static string file;
 		static Dictionary<string, int> values;
 
 		public static string path { get { return file; } set { file = value; values = null; } }
@@ -83,7 +83,6 @@ namespace UnityEngine {
 
 	public class Material : Object {
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class Renderer : Component {
@@ -107,7 +106,7 @@ namespace UnityEngine {
 		public float volume = 1, time;
 		public bool loop, ignoreListenerVolume, bypassEffects;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; time = 0; }
+		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip _clip) {}
 	}
@@ -138,7 +137,7 @@ namespace UnityEngine {
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
+	public enum CursorMode { Auto }
 
 	public static class Cursor {
 		public static void SetCursor(Texture2D _texture, Vector2 _hotspot, CursorMode _mode) {}

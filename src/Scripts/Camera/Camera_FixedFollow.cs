@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// Keeps the camera looking down at a point, or at a moving target, from a set distance and angle.
 public class Camera_FixedFollow : MonoBehaviour {
 	
 	private Transform lookAtTarget;

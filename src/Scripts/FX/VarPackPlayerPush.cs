@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// What a blast tells the enemy it pushes: how far, from where, and which blast it was.
 public class VarPackPlayerPush {
 	
 	public float power;

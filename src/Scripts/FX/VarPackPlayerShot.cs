@@ -1,4 +1,3 @@
-// What a player's shot tells the enemy it hits: its colour, its strength and which shot it was.
 public class VarPackPlayerShot {
 	
 	public CColor chargeColor;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// Runs one arcade wave: spawns its enemies and, once all of them are killed, sends ArenaClear to the exit objects.
 public class Arena_Arcade : MonoBehaviour {
 	
 	public GameObject[] exitMessage;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// One arcade wave: how many enemies, how many at a time, how fast, and in which colours.
 public class Wave_Object {
 	
 	public int waveNumber;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// The score of the current playthrough, and the high scores kept in the player prefs.
-public static class ScoreRecorder {
+public class ScoreRecorder {
 	
 	private static int score;
 	private static int multiplier = 1;
