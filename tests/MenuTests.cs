@@ -35,6 +35,7 @@ public class MenuTests {
 		Assert.Contains("lbl_Score_Story: 00001234\n  lbl_Score_Arcade: 00056789\n  lbl_Round_Arcade: 007\n", menu);
 		Assert.Contains("ambience SwampNoise playing", menu);
 		Assert.Contains("music SongOne playing", menu);
+		Assert.Equal(0.1f, GameObject.Find("MusicProducer").GetComponent<AudioSource>().time);	// where the menu's music starts
 		Assert.NotNull(GameObject.Find("Backdrop_TitleScreen_001(Clone)"));
 		float music = GameObject.Find("MusicProducer").GetComponent<AudioSource>().volume;
 		Driver.Do("wait 0.5");
@@ -68,15 +69,19 @@ public class MenuTests {
 		Driver.Start();
 		string first = Driver.Do("wait 7\nclick Menu_MainMenu OnTutorialPressed\nshow");
 		Assert.Contains("lbl_PageNumber: 1/8\n  lbl_Text: Move using WASD", first);
-		Driver.Do("click Menu_HowTo OnNextPressed");
-		Assert.Contains("lbl_PageNumber: 2/8\n  lbl_Text: Move over multiple tiles", Driver.Do("show"));
+		Assert.Contains("Texture_Illustration: HowTo_1\n", first);
+		string second = Driver.Do("click Menu_HowTo OnNextPressed\nshow");
+		Assert.Contains("lbl_PageNumber: 2/8\n  lbl_Text: Move over multiple tiles", second);
+		Assert.Contains("Texture_Illustration: HowTo_2\n", second);
 		Driver.Do("click Menu_HowTo OnBackPressed");
 		Assert.Contains("lbl_PageNumber: 1/8", Driver.Do("show"));
 		Driver.Do("click Menu_HowTo OnBackPressed");
 		Assert.Equal("Menu_MainMenu Message_Version", Screens());
 		Driver.Do("click Menu_MainMenu OnTutorialPressed");
 		for (int i = 0; i < 7; i++) Driver.Do("click Menu_HowTo OnNextPressed");
-		Assert.Contains("lbl_PageNumber: 8/8\n  lbl_Text: The HUD at the bottom", Driver.Do("show"));
+		string last = Driver.Do("show");
+		Assert.Contains("lbl_PageNumber: 8/8\n  lbl_Text: The HUD at the bottom", last);
+		Assert.Contains("Texture_Illustration: HowTo_8\n", last);
 		Driver.Do("click Menu_HowTo OnNextPressed");
 		Assert.Equal("Menu_MainMenu Message_Version", Screens());
 	}
@@ -135,13 +140,13 @@ public class MenuTests {
 		Assert.Contains("pauselabel: ESC\n  pause2label: P\n", controls);
 		Driver.Do("click Menu_Controls OnUpPressed\npress I");
 		Assert.Contains("uplabel: I\n", Driver.Do("show"));
-		Driver.Do("hold I");
-		Assert.True(cInput.GetKey("Up"));
-		Driver.Do("release I\nhold W");
-		Assert.False(cInput.GetKey("Up"));
-		Driver.Do("release W\nclick Menu_Controls OnDefaultPressed\nwait 0.1");
+
+		// in a round the new key moves the player up and the old one no longer does
+		Driver.Do("press Escape\npress Escape\nclick Menu_MainMenu OnPlayPressed\nclick Menu_ModeSelect OnArcadePressed\nclick Menu_ArenaSelect OnStartPressed\nwait 0.6");
+		Assert.Contains("player (10,11) ", Driver.Do("press I\nwait 0.4\nshow"));
+		Assert.Contains("player (10,11) ", Driver.Do("press W\nwait 0.4\nshow"));
+		Driver.Do("press Escape\nclick Menu_Pause OnQuitPressed\nclick Menu_MainMenu OnSettingsPressed\nclick Menu_Options OnControlsPressed\nclick Menu_Controls OnDefaultPressed\nwait 0.1");
 		Assert.Contains("uplabel: W\n", Driver.Do("show"));
-		Assert.Equal("W", cInput.GetText("Up"));
 	}
 
 	[Fact]

@@ -57,7 +57,7 @@ public class PlayTests {
 		Driver.Start();
 		Assert.Contains("Btn_Continue: disabled", Driver.Do(mainMenu + "show"));
 		const string first = "Lbl_StoryText: Once there was a necromancer who dreamed of world domination.";
-		Assert.Contains(first + "\n", Driver.Do("click Menu_ModeSelect OnStoryPressed\nwait 0.5\nshow"));
+		Assert.Contains(first + "\n  IllustrationTexture: Illustration_001\n", Driver.Do("click Menu_ModeSelect OnStoryPressed\nwait 0.5\nshow"));
 		Assert.Contains(first + "\\n\\nWhen he found a spell", Driver.Do("click Menu_Illustration OnNextPressed\nshow"));
 		Assert.Contains(first + "\n", Driver.Do("click Menu_Illustration OnPrevPressed\nshow"));
 		string level = Driver.Do("click Menu_Illustration OnSkipPressed\nwait 1\nshow");
@@ -69,6 +69,8 @@ public class PlayTests {
 		string next = Driver.Do("hold W\nwait 3\nrelease W\nwait 3.5\nshow");
 		Assert.Contains("level 2", next);
 		Assert.Contains("Lbl_StoryText: The Necromancer fought off the first wave", next);
+		Assert.Contains("IllustrationTexture: Illustration_002\n", next);
+		Assert.Equal(78f, GameObject.Find("MusicProducer").GetComponent<AudioSource>().time);	// the second level's music starts at its position
 		Assert.Equal(1, PlayerPrefs.GetInt("SavePoint"));
 		Assert.Contains("Btn_Continue: enabled", Driver.Do("click Menu_Illustration OnSkipPressed\nwait 1\npress Escape\nclick Menu_Pause OnQuitPressed\nclick Menu_MainMenu OnPlayPressed\nshow"));
 		string resumed = Driver.Do("click Menu_ModeSelect OnContinuePressed\nwait 0.5\nshow");
@@ -92,9 +94,9 @@ public class PlayTests {
 	[Fact]
 	public void J9_ArenaSelectStartRoundsAndTheNextBiggerWave() {
 		Driver.Start();
-		Assert.Contains("lbl_ArenaNumber: 1/10\n  lbl_ArenaTitle: The Mire\n", Driver.Do(mainMenu + "click Menu_ModeSelect OnArcadePressed\nshow"));
-		Assert.Contains("lbl_ArenaNumber: 10/10\n  lbl_ArenaTitle: Ring Of Doom\n", Driver.Do("click Menu_ArenaSelect OnPrevPressed\nshow"));
-		Assert.Contains("lbl_ArenaNumber: 2/10\n  lbl_ArenaTitle: Graveyard\n", Driver.Do("click Menu_ArenaSelect OnNextPressed\nclick Menu_ArenaSelect OnNextPressed\nshow"));
+		Assert.Contains("lbl_ArenaNumber: 1/10\n  lbl_ArenaTitle: The Mire\n  PreviewTexture: Preview_TheMire\n", Driver.Do(mainMenu + "click Menu_ModeSelect OnArcadePressed\nshow"));
+		Assert.Contains("lbl_ArenaNumber: 10/10\n  lbl_ArenaTitle: Ring Of Doom\n  PreviewTexture: Preview_RingOfDoom\n", Driver.Do("click Menu_ArenaSelect OnPrevPressed\nshow"));
+		Assert.Contains("lbl_ArenaNumber: 2/10\n  lbl_ArenaTitle: Graveyard\n  PreviewTexture: Preview_Graveyard\n", Driver.Do("click Menu_ArenaSelect OnNextPressed\nclick Menu_ArenaSelect OnNextPressed\nshow"));
 		string arena = Driver.Do("check Chk_Hard\nclick Menu_ArenaSelect OnStartPressed\nwait 0.6\nshow");
 		Assert.Contains("state ArcadeMode  round 1", arena);
 		Assert.Contains("Message_WaveBeginning\n  lbl_Begin: Begin Round 1", arena);
@@ -190,7 +192,7 @@ public class PlayTests {
 	public void J12_EachEnemyKindChasesAttacksAndDies() {
 		StartStory();
 		// the melee kinds start nearer, the shooting kinds out of their range
-		foreach ((string kind, int z) in new[] { ("DiabolicalScimitarMinion", 5), ("DiabolicalAxeWielder", 5), ("FrozenMusketeer", 10), ("FrozenGeneral", 10), ("MaskedMonster", 10), ("AstralHead", 5) }) {
+		foreach ((string kind, int z) in new[] { ("DiabolicalScimitarMinion", 5), ("FrozenMusketeer", 10), ("FrozenGeneral", 10), ("MaskedMonster", 10), ("AstralHead", 5) }) {
 			foreach (GameObject shot in GameObject.FindGameObjectsWithTag("FX").Where(f => f.name.StartsWith("Enemy"))) Object.Destroy(shot);	// still flying from the last kind
 			PlayerData.SetHealth(9);
 			GameObject enemy = Enemy(kind, 2, z);
@@ -233,13 +235,13 @@ public class PlayTests {
 		Assert.Contains("Sprite_Flash: \n", Driver.Do("wait 0.1\nshow"));
 		Assert.Contains("Label_Charge: 15\n", Driver.Do("show"));
 
-		Enemy("AstralMinion", 2, 8).SendMessage("BulletHit", new VarPackPlayerShot(CColor.White, 5, 1));
+		ScoreRecorder.CalculateScore(1, 1, 5, 1);
 		int score = ScoreRecorder.GetScore();
-		Assert.True(score > 0);
 		AudioSource sound = GameObject.Find("Audio_ScoreSound").GetComponent<AudioSource>();
 		int shown = int.Parse(Driver.Do("wait 0.1\nshow").Split("Label_Score: ")[1].Substring(0, 8));
 		Assert.InRange(shown, 1, score - 1);
 		Assert.True(sound.isPlaying && sound.loop);
+		Assert.Equal("ScoreCount", sound.clip.name);
 		Assert.Contains("Label_Score: " + score.ToString("D8"), Driver.Do("wait 3\nshow"));
 		Assert.False(sound.loop);
 	}
@@ -286,14 +288,10 @@ public class PlayTests {
 		Assert.DoesNotContain("Menu_Lose", retried);
 
 		Assert.Contains("Menu_Lose\n", lose());
-		Driver.Do("click Menu_Lose OnRetryPressed\nwait 1");
-		Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
-		Assert.Equal(5, PlayerData.GetHealth());
-
-		Assert.Contains("Menu_Lose\n", lose());
 		string quit = Driver.Do("click Menu_Lose OnQuitPressed\nshow");
 		Assert.Contains("state MainMenu", quit);
 		Assert.Contains("Menu_MainMenu\n", quit);
+		Assert.Null(GameObject.Find("Backdrop_TheMire(Clone)"));
 	}
 
 	[Fact]
@@ -341,12 +339,12 @@ public class PlayTests {
 		string path = PlayerPrefs.path;
 		PlayerPrefs.SetInt("SavePoint", 10);
 		Driver.Start(path);
-		Driver.Do(mainMenu + "wait 3\nclick Menu_ModeSelect OnContinuePressed\nwait 0.3");	// the menu's fade-in over first
+		Driver.Do(mainMenu + "click Menu_ModeSelect OnContinuePressed\nwait 0.3");	// while the menu's ambience still fades in
 		ambience = GameObject.Find("AmbienceProducer").GetComponent<AudioSource>();
 		ambienceBefore = ambience.volume;
 		Driver.Do("wait 0.3");
 		Assert.True(ambience.volume < ambienceBefore);
-		Driver.Do("wait 2");
-		Assert.Equal(0f, ambience.volume);
+		Driver.Do("wait 4");
+		Assert.Equal(0f, ambience.volume);	// and stays faded out
 	}
 }

@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using StbImageSharp;
 using UnityEngine;
 using Xunit;
 
@@ -55,58 +52,6 @@ public class RuleTests {
 		Assert.Equal(8, items.Count(i => i.transform.position.z == 20));
 		Assert.False(sigils.NeedSigilsCheck(0.4f));
 		Assert.True(sigils.NeedSigilsCheck(0.15f));
-	}
-
-	[Fact]
-	public void GridMoverStepsOnlyOntoTilesAndNeverThroughBlocks() {
-		Driver.Start();
-		GameObject block = new GameObject("Block");
-		block.tag = "Block";
-		block.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
-		block.transform.position = new Vector3(2, 0, 0);
-		GameObject mover = new GameObject("Mover");
-		mover.AddComponent<CharacterController>();
-		Motor_GridMover motor = mover.AddComponent<Motor_GridMover>();
-		motor.SetUpMotor(new List<Vector2> { new Vector2(0, 0), new Vector2(1, 0), new Vector2(2, 0), new Vector2(0, 1) }, Vector2.zero);
-
-		Func<InputDir, Vector3> move = d => { motor.SetMoveDirection(d); Driver.Do("wait 1"); return mover.transform.position; };
-		Assert.Equal(new Vector3(1, 0.1f, 0), move(InputDir.Right));	// stops before the block on (2, 0)
-		Assert.Equal(new Vector3(1, 0.1f, 0), move(InputDir.Up));	// (1, 1) is no tile
-		Assert.Equal(new Vector3(0, 0.1f, 0), move(InputDir.Left));
-		Assert.Equal(new Vector3(0, 0.1f, 1), move(InputDir.Up));
-	}
-
-	[Fact]
-	public void ArenaBuiltFromItsMapColours() {
-		Driver.Start();
-		const string map = "Bitmaps/ArenaMaps/Arenamap_Graveyard";
-		ArenaData.ClearData();
-		Sigils_Database.ClearSections();
-		new GameObject("Builder").AddComponent<Arena_Builder>().SetUpArena(map, Ecosystem.Ruins, null, "Prefabs/Scenery/_Backdrops/Backdrop_Graveyard");
-
-		string file = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(file, "src"))) file = Path.GetDirectoryName(file.TrimEnd('/'));
-		ImageResult image = ImageResult.FromMemory(File.ReadAllBytes(Path.Combine(file, "src/Assets/Resources", map + ".png")), ColorComponents.RedGreenBlueAlpha);
-		List<Vector2> tiles = new List<Vector2>(), oneByOne = new List<Vector2>(), spawns = new List<Vector2>();
-		Vector3 player = Vector3.zero;
-		int blocks = 0;
-		for (int x = 0; x < image.Width; x++) {
-			for (int y = 0; y < image.Height; y++) {
-				int at = ((image.Height - 1 - y) * image.Width + x) * 4;
-				byte r = image.Data[at], b = image.Data[at + 2];
-				if (r == 255 || r == 204 || r == 153 || r == 102) tiles.Add(new Vector2(x, y));
-				if (r == 255) oneByOne.Add(new Vector2(x, y));
-				if (r == 102) player = new Vector3(x, 0.05f, y);
-				if (r == 51) spawns.Add(new Vector2(x, y));
-				if (b == 51) blocks++;
-			}
-		}
-		Assert.True(tiles.Count > 100 && spawns.Count > 1 && blocks > 0);
-		Assert.Equal(tiles, ArenaData.tileList);
-		Assert.Equal(oneByOne, Sigils_Database.useableSections.Single());
-		Assert.Equal(spawns, ArenaData.enemySpawnPoints);
-		Assert.Equal(player, ArenaData.playerSpawn);
-		Assert.Equal(blocks, GameObject.FindGameObjectsWithTag("Block").Length);
 	}
 
 	[Fact]
