@@ -30,8 +30,8 @@ namespace UnityEngine {
 		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object _original) {
-			if (_original is GameObject go) return Cloner.Clone(go, null);
-			if (_original is Component c) return Cloner.Clone(c.gameObject, null).GetComponent(c.GetType());
+			if (_original is GameObject go) return Cloner.Clone(go);
+			if (_original is Component c) return Cloner.Clone(c.gameObject).GetComponent(c.GetType());
 			Object copy = (Object)_original.MemberwiseClone();
 			copy.destroyed = false;
 			return copy;
@@ -348,13 +348,12 @@ namespace UnityEngine {
 
 	// Instantiate: a deep copy of an object's hierarchy, references inside it remapped, as Unity copies prefabs.
 	static class Cloner {
-		internal static GameObject Clone(GameObject _original, Action<Transform> _place) {
+		internal static GameObject Clone(GameObject _original) {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			bool wasLoading = Host.loading;
 			Host.loading = true;
 			GameObject root = Copy(_original, map);
 			root.name = _original.name + "(Clone)";
-			if (_place != null) _place(root.transform);
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
 			Host.loading = wasLoading;
