@@ -7,6 +7,7 @@ public class Arena_Database : MonoBehaviour {
 	
 	private void Awake () {
 		
+		ArenaList.Clear ();
 		ArenaList.Add (new Arena_Object());
 		ArenaList[0].title = "The Mire";
 		ArenaList[0].bitmap = "Bitmaps/ArenaMaps/Arenamap_TheMire";

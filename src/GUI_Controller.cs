@@ -123,13 +123,13 @@ public class GUI_Controller : MonoBehaviour {
             case GameMenus.LevelBegin:
                 
                 levelBeginMessage.SetActive(true);
-                levelBeginMessage.transform.localPosition = new Vector3(menuPosition.x, menuPosition.y, waveBeginMessage.transform.localPosition.z);
+                levelBeginMessage.transform.localPosition = new Vector3(menuPosition.x, menuPosition.y, levelBeginMessage.transform.localPosition.z);
                 levelBeginMessage.SendMessage("UpdateText");
                 levelBeginMessage.SendMessage("StartTween");
                 break;
             case GameMenus.LevelComplete:                
                 levelCompleteMenu.SetActive(true);
-                levelCompleteMenu.transform.localPosition = new Vector3(menuPosition.x, menuPosition.y, waveBeginMessage.transform.localPosition.z);
+                levelCompleteMenu.transform.localPosition = new Vector3(menuPosition.x, menuPosition.y, levelCompleteMenu.transform.localPosition.z);
                 levelCompleteMenu.SendMessage("UpdateText");
                 break;
             case GameMenus.Lose:

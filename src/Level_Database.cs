@@ -7,6 +7,7 @@ public class Level_Database : MonoBehaviour
 
 	void Awake()
 	{
+		LevelList.Clear();
 		LevelList.Add(new Level_Object());
 		LevelList[0].sceneryObjects = new List<string>();
 		LevelList[0].sceneryObjects.Add("Prefabs/Levels/Level_001_Scenery");

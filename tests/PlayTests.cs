@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -81,6 +82,7 @@ public class PlayTests {
 		string path = PlayerPrefs.path;
 		PlayerPrefs.SetInt("SavePoint", 9);
 		Driver.Start(path);
+		new GameObject("Level_Database").AddComponent<Level_Database>();	// woken again, as by a second load
 		Driver.Do(mainMenu + "click Menu_ModeSelect OnContinuePressed\nwait 0.5\nclick Menu_Illustration OnSkipPressed\nwait 1");
 		Assert.Contains("player (2,0)  tiles 145", Driver.Do("show"));
 		string ending = Driver.Do("hold W\nwait 7\nrelease W\nwait 3.5\nshow");
@@ -95,6 +97,7 @@ public class PlayTests {
 	public void J9_ArenaSelectStartRoundsAndTheNextBiggerWave() {
 		Driver.Start();
 		Assert.Contains("lbl_ArenaNumber: 1/10\n  lbl_ArenaTitle: The Mire\n  PreviewTexture: Preview_TheMire\n", Driver.Do(mainMenu + "click Menu_ModeSelect OnArcadePressed\nshow"));
+		new GameObject("Arena_Database").AddComponent<Arena_Database>();	// woken again, as by a second load
 		Assert.Contains("lbl_ArenaNumber: 10/10\n  lbl_ArenaTitle: Ring Of Doom\n  PreviewTexture: Preview_RingOfDoom\n", Driver.Do("click Menu_ArenaSelect OnPrevPressed\nshow"));
 		Assert.Contains("lbl_ArenaNumber: 2/10\n  lbl_ArenaTitle: Graveyard\n  PreviewTexture: Preview_Graveyard\n", Driver.Do("click Menu_ArenaSelect OnNextPressed\nclick Menu_ArenaSelect OnNextPressed\nshow"));
 		string arena = Driver.Do("check Chk_Hard\nclick Menu_ArenaSelect OnStartPressed\nwait 0.6\nshow");
@@ -179,7 +182,7 @@ public class PlayTests {
 
 		GameObject enemy = Enemy("DiabolicalAxeWielder", x, z + 3);
 		float before = Distance(enemy, Player());
-		Driver.Do("press Mouse1\nwait 1.5");
+		Driver.Do("press Mouse1\npress Mouse0\nwait 1.5");	// a shot asked for while the blast plays does not cancel it
 		Assert.Equal(5 - 2, enemy.GetComponent<Enemy_Basic_Controller>().health);
 		Assert.True(Distance(enemy, Player()) > before + 1);
 		Assert.Equal(0f, PlayerData.GetBlast(), 1);
@@ -214,6 +217,18 @@ public class PlayTests {
 			Driver.Do("wait 1");
 			Assert.True(enemy == null, kind + " did not die");
 		}
+
+		// one walled in on every side looks all round for a way out, and its frames run without a fault
+		GameObject general = Enemy("FrozenGeneral", 2, 14);
+		for (int x = 1; x <= 3; x++)
+			for (int z = 13; z <= 15; z++)
+				if (x != 2 || z != 14) ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Scenery/_Snow/Block_Snow_001"))).transform.position = new Vector3(x, 0, z);
+		StringWriter errors = new StringWriter();
+		TextWriter stderr = Console.Error;
+		Console.SetError(errors);
+		Driver.Do("wait 3");
+		Console.SetError(stderr);
+		Assert.DoesNotContain("Exception", errors.ToString());
 	}
 
 	[Fact]
@@ -278,6 +293,7 @@ public class PlayTests {
 			return Driver.Do("wait 2.2\nshow");
 		};
 		Assert.Contains("Menu_Lose\n", lose());
+		Assert.Contains("Menu_Lose\n", Driver.Do("press Escape\nshow"));	// no pause, and no way back into the round, once lost
 		GUI_LoseMenu menu = GameObject.Find("Menu_Lose").GetComponent<GUI_LoseMenu>();
 		menu.OnRetryPressed();
 		menu.OnRetryPressed();	// a second click before the menu goes
@@ -297,6 +313,9 @@ public class PlayTests {
 	[Fact]
 	public void J16_KillsScoreAndHighScoresLastAcrossRuns() {
 		StartStory();
+		PlayerData.SetHealth(1);
+		Player().SendMessage("Hit");
+		Driver.Do("wait 2.2\nclick Menu_Lose OnRetryPressed\nwait 1");	// a retried level still scores
 		Enemy("AstralMinion", 2, 8).SendMessage("BulletHit", new VarPackPlayerShot(CColor.White, 5, 1));
 		int story = ScoreRecorder.GetScore();
 		Assert.True(story > 0);

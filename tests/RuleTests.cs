@@ -31,16 +31,18 @@ public class RuleTests {
 		Sigils_Database.ClearSections();
 		for (int x = 0; x < 10; x++) Sigils_Database.AddUseableTile(1, new Vector2(x, 20));
 		for (int x = 0; x < 10; x++) Sigils_Database.AddUseableTile(2, new Vector2(x, 30));
+		for (int x = 0; x < 2; x++) Sigils_Database.AddUseableTile(3, new Vector2(x, 40));	// a section too small for a group of three
 		Sigils_Controller sigils = new GameObject("Sigils").AddComponent<Sigils_Controller>();
 		sigils.hasPowerUps = false;
 		sigils.SetColors(new List<CColor> { CColor.Red });
 		sigils.FindUseableTiles();
 		sigils.SetUpSigils();
-		Assert.Equal(20, GameObject.FindGameObjectsWithTag("Item").Length);
+		Assert.Equal(22, GameObject.FindGameObjectsWithTag("Item").Length);
 		Assert.False(sigils.NeedSigilsCheck(0.4f));
 
-		foreach (GameObject item in GameObject.FindGameObjectsWithTag("Item").Where(i => i.transform.position.z == 20).Take(5)) sigils.HighLightSigil(item.GetComponent<Sigil_Receiver>());
-		Assert.Equal((5, CColor.Red), (PlayerData.GetCharge(), PlayerData.GetColor()));
+		GameObject[] laid = GameObject.FindGameObjectsWithTag("Item");
+		foreach (GameObject item in laid.Where(i => i.transform.position.z == 20).Take(5).Concat(laid.Where(i => i.transform.position.z == 40))) sigils.HighLightSigil(item.GetComponent<Sigil_Receiver>());
+		Assert.Equal((7, CColor.Red), (PlayerData.GetCharge(), PlayerData.GetColor()));
 		sigils.RemoveHighLightedSigils();
 		Driver.Do("wait 0.04");
 		Assert.Equal(15, GameObject.FindGameObjectsWithTag("Item").Length);
@@ -48,8 +50,9 @@ public class RuleTests {
 
 		sigils.AddSigilGroup();
 		GameObject[] items = GameObject.FindGameObjectsWithTag("Item");
-		Assert.Equal(18, items.Select(i => i.transform.position).Distinct().Count());
+		Assert.Equal(20, items.Select(i => i.transform.position).Distinct().Count());
 		Assert.Equal(8, items.Count(i => i.transform.position.z == 20));
+		Assert.Equal(2, items.Count(i => i.transform.position.z == 40));
 		Assert.False(sigils.NeedSigilsCheck(0.4f));
 		Assert.True(sigils.NeedSigilsCheck(0.15f));
 	}

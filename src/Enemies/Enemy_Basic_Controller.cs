@@ -115,7 +115,7 @@ public class Enemy_Basic_Controller : MonoBehaviour {
 				
 			}
 			
-		} else if(isActive) {
+		} else if(isActive && thisTarget != null) {
 			if(thisAnimator.GetCurrentAnimatorStateInfo(0).nameHash == hurtState){
 					thisAnimator.SetBool("isHurt", false);
 					waitForSwish = false;
@@ -276,7 +276,7 @@ public class Enemy_Basic_Controller : MonoBehaviour {
 			
 			rotation *= -1.5f;
 			
-		}while(Physics.SphereCast(thisTransform.position + Vector3.up, 0.3f, avoidDirection, out hit, 2.0f, sceneryMask));
+		}while(Physics.SphereCast(thisTransform.position + Vector3.up, 0.3f, avoidDirection, out hit, 2.0f, sceneryMask) && Mathf.Abs(rotation) < 360.0f);
 		
 	}
 	

@@ -134,7 +134,7 @@ public class Sigils_Controller : MonoBehaviour
   {
     for(int i = 0; i < groupsNeedingSigils.Count; i++)
     {
-      for(int j = 0; j < 3; j++)
+      for(int j = 0; j < 3 && openTilesBySection[groupsNeedingSigils[i]].Count > 0; j++)
       {
         int sectionID = groupsNeedingSigils[i];
         int emergencyIter = 0;

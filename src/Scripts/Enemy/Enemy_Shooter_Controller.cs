@@ -98,7 +98,7 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
                 Destroy(this.gameObject);
             }
         }
-        else if (isActive)
+        else if (isActive && thisTarget != null)
         {
             // Check past animation states
             if (thisAnimator.GetCurrentAnimatorStateInfo(0).nameHash == hurtState)
@@ -254,7 +254,7 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
             angle *= -1.5f;
         }
         while (Physics.SphereCast(thisTransform.position + Vector3.up,
-            0.3f, avoidDirection, out hit, 2f, sceneryMask));
+            0.3f, avoidDirection, out hit, 2f, sceneryMask) && Mathf.Abs(angle) < 360f);
     }
 
     // Spawn Enemy

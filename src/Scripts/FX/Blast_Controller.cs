@@ -24,9 +24,9 @@ public class Blast_Controller : MonoBehaviour {
 			Destroy(gameObject);
 		}
 		if(isActive) {
-			float distanceFromStart = Vector3.SqrMagnitude(thisTransform.position - startPosition);
+			float distanceFromStart = (thisTransform.position - startPosition).magnitude;
 
-			if(distanceFromStart > (maxDistance * maxDistance) * 0.75f) {
+			if(distanceFromStart > maxDistance * 0.75f) {
 				thisAlpha = (maxDistance - distanceFromStart) * 0.1f;
 				GetComponentInChildren<Renderer>().material.color = new Color(1.0f, 1.0f, 1.0f, thisAlpha);
 			}

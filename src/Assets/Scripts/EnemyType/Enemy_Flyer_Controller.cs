@@ -21,11 +21,13 @@ public class Enemy_Flyer_Controller : MonoBehaviour {
 		
 	/* ANIMATION STATES */
 	private int dieState;
+	private int hurtState;
 	
 	/* FUNCTIONS: standard Monobehavior */
 	void Start() {
 		// Stores a copy of animation states as int to keep track and allow bool changes
 		dieState = Animator.StringToHash("Base Layer.Die");
+		hurtState = Animator.StringToHash("Base Layer.Hurt");
 		
 		// Stores references to components on this same object
 		thisAnimator = transform.GetComponentInChildren<Animator>();
@@ -59,9 +61,12 @@ public class Enemy_Flyer_Controller : MonoBehaviour {
 			}
 			return;
 		}
+		if(thisAnimator.GetCurrentAnimatorStateInfo(0).nameHash == hurtState) {
+			thisAnimator.SetBool("isHurt", false);
+		}
 		
-		// Prevents movement until actually spawned in
-		if(isActive) {
+		// Prevents movement until actually spawned in, and while pushed
+		if(isActive && thisTarget != null && currentState != EnemyState.Pushed) {
 			// Prevents movement while dead
 			if(currentState != EnemyState.Dead) {
 				currentState = EnemyState.Moving;

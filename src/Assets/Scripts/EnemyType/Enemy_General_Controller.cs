@@ -93,7 +93,7 @@ public class Enemy_General_Controller : MonoBehaviour {
 		}
 		
 		// The mechanics of enemy action
-		if(isActive) {
+		if(isActive && thisTarget != null) {
 			// Stops the attack and can move
 			if(thisAnimator.GetCurrentAnimatorStateInfo(0).nameHash == hurtState) {
 				thisAnimator.SetBool("isHurt", false);
@@ -225,7 +225,7 @@ public class Enemy_General_Controller : MonoBehaviour {
 			angleVar *= -1.5f;
 		}
 		// Picks clockwise first, then counter, to avoid permanent lock
-		while(Physics.SphereCast(thisTransform.position+Vector3.up, 0.3f, avoidDirection, out hit, 2f, sceneryMask));
+		while(Physics.SphereCast(thisTransform.position+Vector3.up, 0.3f, avoidDirection, out hit, 2f, sceneryMask) && Mathf.Abs(angleVar) < 360f);
 	}
 	
 	// Stats and location

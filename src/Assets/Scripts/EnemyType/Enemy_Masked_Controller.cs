@@ -81,7 +81,7 @@ public class Enemy_Masked_Controller: MonoBehaviour {
 		}
 		
 		// Lets character move after spawning in
-		if(isActive) {
+		if(isActive && thisTarget != null) {
 			// Stops the attack and can move
 			if(thisAnimator.GetCurrentAnimatorStateInfo(0).nameHash == hurtState) {
 				thisAnimator.SetBool("isHurt", false);
@@ -189,7 +189,7 @@ public class Enemy_Masked_Controller: MonoBehaviour {
 			angleVar *= -1.5f;
 		}
 		// Picks clockwise first, then counter, to avoid permanent lock
-		while(Physics.SphereCast(thisTransform.position+Vector3.up, 0.3f, avoidDirection, out hit, 2f, sceneryMask));
+		while(Physics.SphereCast(thisTransform.position+Vector3.up, 0.3f, avoidDirection, out hit, 2f, sceneryMask) && Mathf.Abs(angleVar) < 360f);
 	}
 	
 	// Sets stats and intanciation location
@@ -291,17 +291,8 @@ public class Enemy_Masked_Controller: MonoBehaviour {
 		if(thisColor != CColor.Green) {possibleColors.Add(CColor.Green);}
 		if(thisColor != CColor.Purple) {possibleColors.Add(CColor.Purple);}
 		
-		// Sets material reference between the three
-		float colorChoice = Random.value;
-		if(colorChoice < 0.33f) {
-			thisColor = possibleColors[0];
-		}
-		else if(colorChoice < 0.66f) {
-			thisColor = possibleColors[1];
-		}
-		else {
-			thisColor = possibleColors[2];
-		}
+		// Sets material reference between the others
+		thisColor = possibleColors[Random.Range(0, possibleColors.Count)];
 		
 		// Send data to affiliated components
 		thisBody.SendMessage("ChangeBodyColor", thisColor);

@@ -37,7 +37,7 @@ public class Arcade_Playthrough : MonoBehaviour {
 	    Lose();
 	}
         
-        if(cInput.GetButtonUp("Pause")) {
+        if(cInput.GetButtonUp("Pause") && !hasLost) {
             if(Time.timeScale == 1.0f) {
                 Pause();
             }

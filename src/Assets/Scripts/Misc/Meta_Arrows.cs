@@ -48,7 +48,9 @@ public class Meta_Arrows : MonoBehaviour
                 HideArrow();
                 
 				foreach(GameObject currentArrow in otherArrows) {
-					currentArrow.SendMessage("HideArrow");
+					if(currentArrow != null) {
+						currentArrow.SendMessage("HideArrow");
+					}
 				}
 				
 				Destroy(gameObject);

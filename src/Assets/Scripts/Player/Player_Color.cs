@@ -32,6 +32,7 @@ public class Player_Color : MonoBehaviour {
 		{
 			thisRenderer.sharedMaterial = WhiteMat;
 			thisRenderer.sharedMaterial.color = Color.white;
+			currentColor = CColor.White;
 		}
 		else if(PlayerData.GetCharge() > 0)
 		{

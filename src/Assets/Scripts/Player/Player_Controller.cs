@@ -163,7 +163,7 @@ public class Player_Controller : MonoBehaviour {
 		}
 		
 		// initialize firing or blasting with key up, to take back priority
-		if(cInput.GetKeyUp("Attack")&&isFireDown)
+		if(cInput.GetKeyUp("Attack")&&isFireDown&&!isWaitingForBlast)
 		{
 			currentState = PlayerState.Shooting;
 

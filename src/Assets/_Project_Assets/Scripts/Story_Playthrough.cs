@@ -61,7 +61,7 @@ public class Story_Playthrough : MonoBehaviour {
 		}
 		
 		// Check if game is paused: 
-		if(cInput.GetButtonUp("Pause"))
+		if(cInput.GetButtonUp("Pause") && !hasLost)
 		{
 			if(Time.timeScale == 1.0f)
 			{
@@ -326,6 +326,7 @@ public class Story_Playthrough : MonoBehaviour {
 	public void ResetArena()
 	{
 		EndPlaythrough();
+		ScoreRecorder.StartRecording(0, 3);
 		
 		isReset = true;
 		StartPlay(levelNumber);
