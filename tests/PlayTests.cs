@@ -219,7 +219,7 @@ public class PlayTests {
 		}
 
 		// one walled in on every side looks all round for a way out, and its frames run without a fault
-		GameObject general = Enemy("FrozenGeneral", 2, 14);
+		Enemy("FrozenGeneral", 2, 14);
 		for (int x = 1; x <= 3; x++)
 			for (int z = 13; z <= 15; z++)
 				if (x != 2 || z != 14) ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Scenery/_Snow/Block_Snow_001"))).transform.position = new Vector3(x, 0, z);
