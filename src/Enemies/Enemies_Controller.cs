@@ -120,12 +120,12 @@ public class Enemies_Controller : MonoBehaviour {
 	}
 	
 	string SpawnRed(){
-		float thisEnemy = Random.value;
-		if(thisEnemy < maxChance){
+		float diceRoll = Random.value;
+		if(diceRoll < maxChance){
 			return "Prefabs/Enemies/MaskedMonster";
-		} else if(thisEnemy < hardChance){
+		} else if(diceRoll < hardChance){
 			return "Prefabs/Enemies/DiabolicalDualWielder";
-		} else if(thisEnemy < midChance){
+		} else if(diceRoll < midChance){
 			return "Prefabs/Enemies/DiabolicalAxeWielder";
 		} else {
 			return "Prefabs/Enemies/DiabolicalScimitarMinion";
@@ -133,12 +133,12 @@ public class Enemies_Controller : MonoBehaviour {
 	}
 	
 	string SpawnBlue(){
-		float thisEnemy = Random.value;
-		if(thisEnemy < maxChance){
+		float diceRoll = Random.value;
+		if(diceRoll < maxChance){
 			return "Prefabs/Enemies/MaskedMonster";
-		} else if(thisEnemy < hardChance){
+		} else if(diceRoll < hardChance){
 			return "Prefabs/Enemies/FrozenGeneral";
-		} else if(thisEnemy < midChance){
+		} else if(diceRoll < midChance){
 			return "Prefabs/Enemies/FrozenMusketeer";
 		} else {
 			return "Prefabs/Enemies/FrozenMeleeMinion";
@@ -146,12 +146,12 @@ public class Enemies_Controller : MonoBehaviour {
 	}
 	
 	string SpawnGreen(){
-		float thisEnemy = Random.value;
-		if(thisEnemy < maxChance){
+		float diceRoll = Random.value;
+		if(diceRoll < maxChance){
 			return "Prefabs/Enemies/MaskedMonster";
-		} else if(thisEnemy < hardChance){
+		} else if(diceRoll < hardChance){
 			return "Prefabs/Enemies/CthuluBeast";
-		} else if(thisEnemy < midChance){
+		} else if(diceRoll < midChance){
 			return "Prefabs/Enemies/CthuluFreak";
 		} else {
 			return "Prefabs/Enemies/CthuluMinion";
@@ -160,12 +160,12 @@ public class Enemies_Controller : MonoBehaviour {
 	}
 	
 	string SpawnPurple(){
-		float thisEnemy = Random.value;
-		if(thisEnemy < maxChance){
+		float diceRoll = Random.value;
+		if(diceRoll < maxChance){
 			return "Prefabs/Enemies/MaskedMonster";
-		} else if(thisEnemy < hardChance){
+		} else if(diceRoll < hardChance){
 			return "Prefabs/Enemies/AstralPriest";
-		} else if(thisEnemy < midChance){
+		} else if(diceRoll < midChance){
 			return "Prefabs/Enemies/AstralHead";
 		} else {
 			return "Prefabs/Enemies/AstralMinion";

@@ -209,64 +209,64 @@ public class Sigils_Controller : MonoBehaviour
     }
   }
 
-  void AddPowerUp(Vector2 sKey, bool _hasFlash)
+  void AddPowerUp(Vector2 _location, bool _hasFlash)
   {
-    float shield = Random.value;
+    float diceRoll = Random.value;
     
-    if(shield <= 0.25f)
+    if(diceRoll <= 0.25f)
     {
       GameObject currentItem = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_Shield"));
-      currentItem.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+      currentItem.transform.position = new Vector3(_location.x, 0f, _location.y);
       Sigil_PowerUp powerUp = currentItem.GetComponent<Sigil_PowerUp>();
-      powerUp.SetUpSigil(CColor.White, new Vector2(sKey.x, sKey.y), 
+      powerUp.SetUpSigil(CColor.White, new Vector2(_location.x, _location.y), 
           transform.GetComponent<Sigils_Controller>());
 
       if(_hasFlash)
       {
         GameObject currentFlash = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_Shield_Flash"));
-        currentFlash.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+        currentFlash.transform.position = new Vector3(_location.x, 0f, _location.y);
       }
     }
-    else if(shield <= 0.5f)
+    else if(diceRoll <= 0.5f)
     {
       GameObject currentItem = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_BeamShot"));
-      currentItem.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+      currentItem.transform.position = new Vector3(_location.x, 0f, _location.y);
       Sigil_PowerUp powerUp = currentItem.GetComponent<Sigil_PowerUp>();
-      powerUp.SetUpSigil(CColor.White, new Vector2(sKey.x, sKey.y), 
+      powerUp.SetUpSigil(CColor.White, new Vector2(_location.x, _location.y), 
           transform.GetComponent<Sigils_Controller>());
 
       if(_hasFlash)
       {
         GameObject currentFlash = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_BeamShot_Flash"));
-        currentFlash.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+        currentFlash.transform.position = new Vector3(_location.x, 0f, _location.y);
       }
     }
-    else if(shield <= 0.75f)
+    else if(diceRoll <= 0.75f)
     {
       GameObject currentItem = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_SpiralShot"));
-      currentItem.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+      currentItem.transform.position = new Vector3(_location.x, 0f, _location.y);
       Sigil_PowerUp powerUp = currentItem.GetComponent<Sigil_PowerUp>();
-      powerUp.SetUpSigil(CColor.White, new Vector2(sKey.x, sKey.y), 
+      powerUp.SetUpSigil(CColor.White, new Vector2(_location.x, _location.y), 
           transform.GetComponent<Sigils_Controller>());
 
       if(_hasFlash)
       {
         GameObject currentFlash = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_SpiralShot_Flash"));
-        currentFlash.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+        currentFlash.transform.position = new Vector3(_location.x, 0f, _location.y);
       }
     }
     else
     {
       GameObject currentItem = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_SpreadShot"));
-      currentItem.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+      currentItem.transform.position = new Vector3(_location.x, 0f, _location.y);
       Sigil_PowerUp powerUp = currentItem.GetComponent<Sigil_PowerUp>();
-      powerUp.SetUpSigil(CColor.White, new Vector2(sKey.x, sKey.y), 
+      powerUp.SetUpSigil(CColor.White, new Vector2(_location.x, _location.y), 
           transform.GetComponent<Sigils_Controller>());
 
       if(_hasFlash)
       {
         GameObject currentFlash = (GameObject)Instantiate(Resources.Load("Prefabs/Sigils/Sigil_White_SpreadShot_Flash"));
-        currentFlash.transform.position = new Vector3(sKey.x, 0f, sKey.y);
+        currentFlash.transform.position = new Vector3(_location.x, 0f, _location.y);
       }
     }
   }

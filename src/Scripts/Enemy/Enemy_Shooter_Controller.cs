@@ -111,9 +111,8 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
             }
 
             // Calculate distance to player until they are in range
-            Vector3 sqrDistance = (thisTransform.position - thisTarget.position);
-            float tSqr = Vector3.SqrMagnitude(sqrDistance);
-            if (tSqr < (hitDistance * hitDistance))
+            float sqrDistance = Vector3.SqrMagnitude(thisTransform.position - thisTarget.position);
+            if (sqrDistance < (hitDistance * hitDistance))
             {
                 inRange = true;
             }
@@ -199,9 +198,9 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
 
             if (thisColor == CColor.Blue)
             {
-                GameObject spiralEffect = (GameObject)Instantiate(Resources.Load("Prefabs/FX/Smoke_Circle"));
-                spiralEffect.transform.position = gunBarrel.position;
-                spiralEffect.transform.rotation = thisTransform.rotation;
+                GameObject smokeEffect = (GameObject)Instantiate(Resources.Load("Prefabs/FX/Smoke_Circle"));
+                smokeEffect.transform.position = gunBarrel.position;
+                smokeEffect.transform.rotation = thisTransform.rotation;
             }
         }
     }

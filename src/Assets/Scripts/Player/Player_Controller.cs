@@ -22,8 +22,8 @@ public class Player_Controller : MonoBehaviour {
 	private PlayerState currentState = PlayerState.Normal;
 	
 	
-	private Vector2 inputAxeezMove;
-	private Vector2 inputAxeezLook;
+	private Vector2 inputAxesMove;
+	private Vector2 inputAxesLook;
 	
 	private Vector3 targetLookDirection;
 	private Vector3 lookDirection;
