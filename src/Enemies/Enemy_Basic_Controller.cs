@@ -228,7 +228,7 @@ public class Enemy_Basic_Controller : MonoBehaviour {
 			hasAvoidDirection = false;
 		}
 		//turns at about 90.0 Degrees per second
-		thisTransform.forward = Vector3.RotateTowards(thisTransform.forward, moveDirection, 90.0f * Time.deltaTime * 0.0174532924f, 1000.0f);
+		thisTransform.forward = Vector3.RotateTowards(thisTransform.forward, moveDirection, 90.0f * Time.deltaTime * Mathf.Deg2Rad, 1000.0f);
 		
 		thisController.Move(thisTransform.forward * speed * Time.deltaTime + thisTransform.right * floatSide * Time.deltaTime);
 		

@@ -28,7 +28,7 @@ public class Player_Color : MonoBehaviour {
 
 	void Update () {
 		
-		if(PlayerData.GetCharge() >= 15)
+		if(PlayerData.GetCharge() >= PlayerData.fullCharge)
 		{
 			thisRenderer.sharedMaterial = WhiteMat;
 			thisRenderer.sharedMaterial.color = Color.white;

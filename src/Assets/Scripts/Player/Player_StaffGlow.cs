@@ -32,7 +32,7 @@ public class Player_StaffGlow : MonoBehaviour {
 		CColor bulletColor = PlayerData.GetColor();
 		int charge = PlayerData.GetCharge();
 		
-		if(charge >= 15)
+		if(charge >= PlayerData.fullCharge)
 		{
 			thisRenderer.enabled = true;
 			thisRenderer.sharedMaterial = white;
