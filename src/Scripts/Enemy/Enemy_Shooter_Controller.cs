@@ -95,7 +95,7 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
             dieTime -= Time.deltaTime;
             if (dieTime <= 0)
             {
-                Destroy(this.gameObject);
+                Destroy(gameObject);
             }
         }
         else if (isActive && thisTarget != null)
@@ -357,7 +357,7 @@ public class Enemy_Shooter_Controller : MonoBehaviour {
             GameObject.Find("GameController").SendMessage("EnemyKilled", SendMessageOptions.DontRequireReceiver);
             NumOfHits += 1;
 
-            ScoreRecorder.CalculateScore(enemyLevel, NumOfHits, _damage, this.lastBulletID);
+            ScoreRecorder.CalculateScore(enemyLevel, NumOfHits, _damage, lastBulletID);
 
             // Create the death FX
             GameObject deathEffect = (GameObject)Instantiate(Resources.Load("Prefabs/FX/Die" + thisColor.ToString()));

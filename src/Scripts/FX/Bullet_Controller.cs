@@ -44,9 +44,8 @@ public class Bullet_Controller : MonoBehaviour {
 			}
 
 			CreateExplosion();
-			int newStrength = chargeStrength;
 
-			VarPackPlayerShot infoPack = new VarPackPlayerShot(chargeColor, newStrength, bulletID);
+			VarPackPlayerShot infoPack = new VarPackPlayerShot(chargeColor, chargeStrength, bulletID);
 
 			other.SendMessage("BulletHit", infoPack);
 			Destroy(gameObject);

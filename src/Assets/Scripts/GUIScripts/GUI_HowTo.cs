@@ -26,9 +26,9 @@ public class GUI_HowTo : MonoBehaviour
 		howToText.Add("The HUD at the bottom of the screen displays your current health, charge, shockwave attack charge, " +
 						"power up, and score.");
 		
-		labelPageCount = base.transform.FindChild ("lbl_PageNumber").GetComponent<UILabel>();
-		labelText = base.transform.FindChild ("lbl_Text").GetComponent<UILabel>();
-		illustrationTexture = base.transform.FindChild ("Texture_Illustration").GetComponent<UITexture>();
+		labelPageCount = transform.FindChild ("lbl_PageNumber").GetComponent<UILabel>();
+		labelText = transform.FindChild ("lbl_Text").GetComponent<UILabel>();
+		illustrationTexture = transform.FindChild ("Texture_Illustration").GetComponent<UITexture>();
 	}
 
 	public void OnEnable()

@@ -18,8 +18,8 @@ public class GUI_Illustration : MonoBehaviour
 
 	public void LoadStory (int _section)
 	{
-		labelStoryText = base.transform.FindChild ("Lbl_StoryText").GetComponent<UILabel>();
-		illustrationTexture = base.transform.FindChild ("IllustrationTexture").GetComponent<UITexture> ();
+		labelStoryText = transform.FindChild ("Lbl_StoryText").GetComponent<UILabel>();
+		illustrationTexture = transform.FindChild ("IllustrationTexture").GetComponent<UITexture> ();
 
 		storySection = Illustration_Database.StorySections[_section];
 		sectionNumber = _section;

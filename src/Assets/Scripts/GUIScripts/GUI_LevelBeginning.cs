@@ -8,14 +8,13 @@ public class GUI_LevelBeginning : MonoBehaviour
 
 	void Awake()
 	{
-		header = base.transform.FindChild("lbl_Begin");
+		header = transform.FindChild("lbl_Begin");
 		headerLabel = header.GetComponent<UILabel>();
 	}
 
 	public void UpdateText()
 	{
-        int num = GameObject.Find("GameController").GetComponent<Story_Playthrough>().levelNumber;
-        headerLabel.text = "Begin Level " + (num + 1);
+        headerLabel.text = "Begin Level " + (GameObject.Find("GameController").GetComponent<Story_Playthrough>().levelNumber + 1);
 	}
 
 	public void StartTween()

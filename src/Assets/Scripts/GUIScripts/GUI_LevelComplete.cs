@@ -7,7 +7,7 @@ public class GUI_LevelComplete : MonoBehaviour
 	
 	void Awake()
 	{
-		header = base.transform.FindChild("lbl_YouLose");
+		header = transform.FindChild("lbl_YouLose");
 		headerLabel = header.GetComponent<UILabel>();
 	}
 
@@ -18,7 +18,6 @@ public class GUI_LevelComplete : MonoBehaviour
 
     public void UpdateText()
     {
-        int num = GameObject.Find("GameController").GetComponent<Story_Playthrough>().levelNumber;
-        headerLabel.text = "Level " + (num + 1) + " Complete!";
+        headerLabel.text = "Level " + (GameObject.Find("GameController").GetComponent<Story_Playthrough>().levelNumber + 1) + " Complete!";
     }
 }

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class GUI_ModeSelectMenu : MonoBehaviour
 {
-	public GUI_ModeSelectMenu()
-	{
-	}
-
     void OnEnable()
     {
         if( !PlayerPrefs.HasKey( "SavePoint" ) )

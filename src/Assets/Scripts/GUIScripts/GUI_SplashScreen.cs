@@ -8,7 +8,7 @@ public class GUI_SplashScreen : MonoBehaviour
 
 	void Awake()
 	{
-		splashTexture = base.transform.FindChild("Texture").GetComponent<UITexture>();
+		splashTexture = transform.FindChild("Texture").GetComponent<UITexture>();
 		splashTexture.alpha = 0;
     }
 

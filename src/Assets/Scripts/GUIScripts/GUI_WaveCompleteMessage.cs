@@ -9,14 +9,13 @@ public class GUI_WaveCompleteMessage : MonoBehaviour
 	
 	void Awake()
 	{
-		header = base.transform.FindChild("lbl_Win");
+		header = transform.FindChild("lbl_Win");
 		headerLabel = header.GetComponent<UILabel>();
 	}
 	
 	public void UpdateText()
 	{
-		int num = GameObject.Find("GameController").GetComponent<Arcade_Playthrough>().waveNumber;
-		headerLabel.text = "Round " + num + " Complete!";
+		headerLabel.text = "Round " + GameObject.Find("GameController").GetComponent<Arcade_Playthrough>().waveNumber + " Complete!";
 	}
 	
 	public void StartTween()

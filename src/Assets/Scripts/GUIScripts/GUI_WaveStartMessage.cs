@@ -9,14 +9,13 @@ public class GUI_WaveStartMessage : MonoBehaviour
     
     void Awake()
     {
-        header = base.transform.FindChild("lbl_Begin");
+        header = transform.FindChild("lbl_Begin");
         headerLabel = header.GetComponent<UILabel>();
     }
 
 	public void UpdateText()
 	{
-        int num = GameObject.Find("GameController").GetComponent<Arcade_Playthrough>().waveNumber;
-        headerLabel.text = "Begin Round " + num;
+        headerLabel.text = "Begin Round " + GameObject.Find("GameController").GetComponent<Arcade_Playthrough>().waveNumber;
 	}
 
 	public void StartTween()

@@ -262,12 +262,12 @@ public class Arcade_Playthrough : MonoBehaviour {
 	    hardChance = 0.0f;
 	}
 	else if(waveNumber < 6) {
-	    midChance = 0.1f + (0.02f * (float)waveNumber);
+	    midChance = 0.1f + (0.02f * waveNumber);
 	    hardChance = 0.0f;
 	}
 	else {
-	    midChance = 0.2f + (0.02f * (float)waveNumber);
-	    hardChance = 0.05f + (0.015f * (float)waveNumber);
+	    midChance = 0.2f + (0.02f * waveNumber);
+	    hardChance = 0.05f + (0.015f * waveNumber);
 	    
 	    if(midChance > 0.7f) {
 		midChance = 0.7f;

@@ -38,7 +38,7 @@ public class State_Controller : MonoBehaviour {
 			int maxWidth = availableResolutions[availableResolutions.Length-1].width;
 			int maxHeight = availableResolutions[availableResolutions.Length-1].height;
 			Screen.SetResolution(maxWidth, maxHeight, true);
-			PlayerPrefs.SetInt("FullScreen", (int)1);
+			PlayerPrefs.SetInt("FullScreen", 1);
 		}
 		//-----------------------------;
 		

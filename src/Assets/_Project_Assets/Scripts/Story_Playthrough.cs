@@ -177,12 +177,12 @@ public class Story_Playthrough : MonoBehaviour {
 		// Load scenery array in list:
 		foreach(string thisSceneryItem in currentLevel.sceneryObjects)
 		{
-			GameObject newObject = (GameObject)Instantiate(Resources.Load(thisSceneryItem));
+			Instantiate(Resources.Load(thisSceneryItem));
 		}
 		// Load meta objects array in list:
 		foreach(string thisMetaItem in currentLevel.metaObjects)
 		{
-			GameObject newObject = (GameObject)Instantiate(Resources.Load(thisMetaItem));
+			Instantiate(Resources.Load(thisMetaItem));
 		}
 		
 		// Find placed sigil tiles, get colors and place them:
