@@ -25,7 +25,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J1_SplashThenMainMenuWithSavedScores() {
+	public void SplashThenMainMenuWithSavedScores() {
 		StartWithScores();
 		string splash = Driver.Do("wait 1\nshow");
 		Assert.Equal("SplashScreen", Screens());
@@ -43,7 +43,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J2_MainMenuButtonsLeadToTheirMenusAndBack() {
+	public void MainMenuButtonsLeadToTheirMenusAndBack() {
 		Driver.Start();
 		Driver.Do("wait 7");
 		string[][] buttons = {
@@ -65,7 +65,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J3_HowToPagesAndWrapToMainMenu() {
+	public void HowToPagesAndWrapToMainMenu() {
 		Driver.Start();
 		string first = Driver.Do("wait 7\nclick Menu_MainMenu OnTutorialPressed\nshow");
 		Assert.Contains("lbl_PageNumber: 1/8\n  lbl_Text: Move using WASD", first);
@@ -87,7 +87,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J4_HighScoresAndDeletingThem() {
+	public void HighScoresAndDeletingThem() {
 		StartWithScores();
 		string scores = Driver.Do("wait 7\nclick Menu_MainMenu OnHighScoresPressed\nshow");
 		Assert.Contains("Menu_HighScores\n  lbl_Score_Story: 00001234\n  lbl_Score_Arcade: 00056789\n  lbl_Round_Arcade: 007\n", scores);
@@ -105,7 +105,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J5_SlidersSetListenerAndProducerVolumes() {
+	public void SlidersSetListenerAndProducerVolumes() {
 		Driver.Start();
 		Driver.Do("wait 9\nclick Menu_MainMenu OnSettingsPressed\nclick Menu_Options OnSoundPressed");
 		Assert.Equal("Message_Version Menu_Sound", Screens());
@@ -116,7 +116,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J6_DisplayResolutionsAndApply() {
+	public void DisplayResolutionsAndApply() {
 		Driver.Start();
 		string display = Driver.Do("wait 7\nclick Menu_MainMenu OnSettingsPressed\nclick Menu_Options OnDisplayPressed\nshow");
 		Assert.Contains("screen 1920x1080 full", display);
@@ -132,7 +132,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J7_ControlsShowRebindAndRestoreKeys() {
+	public void ControlsShowRebindAndRestoreKeys() {
 		Driver.Start();
 		string controls = Driver.Do("wait 7\nclick Menu_MainMenu OnSettingsPressed\nclick Menu_Options OnControlsPressed\nwait 0.1\nshow");
 		Assert.Contains("uplabel: W\n  up2label: UpArrow\n", controls);
@@ -150,7 +150,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J17_ParseMenuShowsNamedMenuOrMainMenu() {
+	public void ParseMenuShowsNamedMenuOrMainMenu() {
 		Driver.Start();
 		Driver.Do("wait 7\nclick GameController ParseMenu Credits");
 		Assert.Equal("Message_Version Menu_Credits", Screens());

@@ -54,7 +54,7 @@ public class PlayTests {
 	static int Count(string _prefix) { return GameObject.FindGameObjectsWithTag("FX").Count(f => f.name.StartsWith(_prefix)); }
 
 	[Fact]
-	public void J8_StoryPagesLevelExitNextStoryAndContinueToTheEnding() {
+	public void StoryPagesLevelExitNextStoryAndContinueToTheEnding() {
 		Driver.Start();
 		Assert.Contains("Btn_Continue: disabled", Driver.Do(mainMenu + "show"));
 		const string first = "Lbl_StoryText: Once there was a necromancer who dreamed of world domination.";
@@ -94,7 +94,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J9_ArenaSelectStartRoundsAndTheNextBiggerWave() {
+	public void ArenaSelectStartRoundsAndTheNextBiggerWave() {
 		Driver.Start();
 		Assert.Contains("lbl_ArenaNumber: 1/10\n  lbl_ArenaTitle: The Mire\n  PreviewTexture: Preview_TheMire\n", Driver.Do(mainMenu + "click Menu_ModeSelect OnArcadePressed\nshow"));
 		new GameObject("Arena_Database").AddComponent<Arena_Database>();	// woken again, as by a second load
@@ -126,7 +126,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J10_GridMovesChargeOnSigilsAndShootMatchingEnemy() {
+	public void GridMovesChargeOnSigilsAndShootMatchingEnemy() {
 		StartArcade();
 		Assert.Equal(new Vector2(10, 10), Tile(Player()));
 		CColor color = CColor.None;
@@ -155,7 +155,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J11_PowerUpSigilsAndTheBlast() {
+	public void PowerUpSigilsAndTheBlast() {
 		StartStory();
 		PlayerData.SetHealth(5);
 		PowerUpSigil("Shield", 3, 0);
@@ -192,7 +192,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J12_EachEnemyKindChasesAttacksAndDies() {
+	public void EachEnemyKindChasesAttacksAndDies() {
 		StartStory();
 		// the melee kinds start nearer, the shooting kinds out of their range
 		foreach ((string kind, int z) in new[] { ("DiabolicalScimitarMinion", 5), ("FrozenMusketeer", 10), ("FrozenGeneral", 10), ("MaskedMonster", 10), ("AstralHead", 5) }) {
@@ -232,7 +232,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J13_HudShowsHealthChargePowerUpBlastAndCountsTheScoreUp() {
+	public void HudShowsHealthChargePowerUpBlastAndCountsTheScoreUp() {
 		StartStory();
 		string start = Driver.Do("show");
 		Assert.Contains("Sprite_Charge: ChargeBack_Grey\n  Sprite_PowerUp: PowerUp_Blank\n", start);
@@ -262,7 +262,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J14_PauseResumeOptionsAndQuitToMainMenu() {
+	public void PauseResumeOptionsAndQuitToMainMenu() {
 		StartStory();
 		string paused = Driver.Do("press Escape\npress W\nshow");
 		Assert.Contains("timeScale 0", paused);
@@ -285,7 +285,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J15_LoseRetryOncePerShowingAndQuit() {
+	public void LoseRetryOncePerShowingAndQuit() {
 		StartArcade();
 		Func<string> lose = () => {
 			PlayerData.SetHealth(1);
@@ -311,7 +311,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J16_KillsScoreAndHighScoresLastAcrossRuns() {
+	public void KillsScoreAndHighScoresLastAcrossRuns() {
 		StartStory();
 		PlayerData.SetHealth(1);
 		Player().SendMessage("Hit");
@@ -334,7 +334,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void J18_AmbienceAndMusicFadeAndGuiSoundsPlay() {
+	public void AmbienceAndMusicFadeAndGuiSoundsPlay() {
 		Driver.Start();
 		AudioSource ambience = GameObject.Find("AmbienceProducer").GetComponent<AudioSource>();
 		AudioSource music = GameObject.Find("MusicProducer").GetComponent<AudioSource>();
